@@ -1,0 +1,103 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Info panel that fades in and out and refreshes its localized hint on setting changes.
+/// </summary>
+public class BHInfoPanel : MonoBehaviour
+{
+    [Header("Cap")]
+    public Image cap;
+    public Sprite[] caps;
+    public Text capTitle;
+
+    [Header("Hint")]
+    public Text hintText;
+    string hint;
+
+    public CanvasGroup infoPanel;
+    bool showPanel;
+
+    public Button[] backButton;
+
+    private void Awake()
+    {
+        // Subscribed to a static event with no matching removal, so the handler stays registered
+        // after this object is destroyed.
+        BHGameSetting.ThisChanged += UpdateInfo;
+
+        for (int i = 0; i < backButton.Length; i++)
+        {
+            backButton[i].onClick.AddListener(HideInfoPanel);
+        }
+    }
+
+    void Start()
+    {
+        UpdateInfo();
+
+    }
+
+    void Update()
+    {
+        // Alpha moves 0.1 per frame, so a full fade takes ten frames regardless of frame rate.
+        if (showPanel)
+        {
+            if (infoPanel.alpha < 1)
+            {
+                infoPanel.alpha = Mathf.MoveTowards(infoPanel.alpha, 1, 0.1f);
+            }
+
+            if (!infoPanel.gameObject.activeSelf)
+            {
+                infoPanel.gameObject.SetActive(true);
+
+            }
+        }
+        else
+        {
+            if (infoPanel.alpha > 0)
+            {
+                infoPanel.alpha = Mathf.MoveTowards(infoPanel.alpha, 0, 0.1f);
+            }
+
+            // The object is deactivated only once fully transparent, so the fade-out stays
+            // visible.
+            if (infoPanel.alpha == 0 && infoPanel.gameObject.activeSelf)
+            {
+                infoPanel.gameObject.SetActive(false);
+            }
+        }
+
+        Cap();
+    }
+
+    void UpdateInfo()
+    {
+        Hint();
+    }
+
+    void Hint()
+    {
+        if (hintText)
+        {
+            // hint is never assigned here, so the lookup uses its default value.
+            hintText.text = Localizator.GetString(hint);
+        }
+    }
+
+    void Cap()
+    {
+    }
+
+
+    public void ShowInfoPanel()
+    {
+        showPanel = true;
+    }
+
+    public void HideInfoPanel()
+    {
+        showPanel = false;
+    }
+}

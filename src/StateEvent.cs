@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Parameterless UnityEvent.
+/// </summary>
+public class StateEvent :UnityEvent{
+
+}
