@@ -34,7 +34,7 @@ public class BHBear : BHAnimalsLogic {
         Init();
     }
     void Update() {
-        if (NGameMenu.Instance.State == States.game_menu && state != State.Death) {
+        if (NGameMenu.Instance.State == NGameMenu.NGameMenuState.game_menu && state != State.Death) {
             Master();
             Flair();
         }

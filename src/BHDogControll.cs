@@ -61,7 +61,7 @@ public class BHDogControll : MonoBehaviour
     {
         // The dog freezes entirely while the menu is in any state other than Game, including the
         // test toggle below.
-        if (NGameMenu.Instance.State != NGameMenu.States.Game)
+        if (NGameMenu.Instance.State != NGameMenu.NGameMenuState.Game)
         {
             return;
         }

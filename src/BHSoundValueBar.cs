@@ -69,17 +69,17 @@ public class BHSoundValueBar : MonoBehaviour
         {
             // Dragging the slider to 0 while sound is on switches it off through the menu, and
             // dragging above 0 while it is off switches it back on.
-            if (bar.value == 0 && TemplateMenuUI.Instance)
+            if (bar.value == 0 && UITemplateMenu.Instance)
             {
 
-                TemplateMenuUI.Instance.OnSoundEnabledButton_Click();
+                UITemplateMenu.Instance.OnSoundEnabledButton_Click();
             }
         }
         else
         {
-            if (bar.value > 0 && TemplateMenuUI.Instance)
+            if (bar.value > 0 && UITemplateMenu.Instance)
             {
-                TemplateMenuUI.Instance.OnSoundDisabledButton_Click();
+                UITemplateMenu.Instance.OnSoundDisabledButton_Click();
             }
         }
     }

@@ -37,7 +37,7 @@ public class BHLevelInfo : MonoBehaviour
     [System.Serializable]
     public class Missions
     {
-        public Mission mission;
+        public BHMissionPanelControll.Mission mission;
         public Info info;
         public ParametersLevel parametersLevel;
         public ObjectSpawn[] objectSpawn;

@@ -27,6 +27,8 @@ public class UITemplateMenu : MonoBehaviour
 
     #region Public Variables
 
+    public static UITemplateMenu Instance;
+
     public AssemblyType assemblyType;
 
     private UITemplateMenuState st;
@@ -91,6 +93,11 @@ public class UITemplateMenu : MonoBehaviour
     #endregion
 
     #region Mono Methods
+
+    void Awake()
+    {
+        Instance = this;
+    }
 
     // Start is called before the first frame update
     void Start()
@@ -215,6 +222,22 @@ public class UITemplateMenu : MonoBehaviour
 
     public void OnExitButton_Click()
     {
+    }
+
+    /// <summary>
+    /// The button shown while sound is on: it switches sound off.
+    /// </summary>
+    public void OnSoundEnabledButton_Click()
+    {
+        UserSettings.SetSoundEnabled(false);
+    }
+
+    /// <summary>
+    /// The button shown while sound is off: it switches sound on.
+    /// </summary>
+    public void OnSoundDisabledButton_Click()
+    {
+        UserSettings.SetSoundEnabled(true);
     }
 
     #endregion

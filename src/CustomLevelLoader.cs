@@ -1,0 +1,12 @@
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Loads a scene straight away.
+/// </summary>
+public static class CustomLevelLoader
+{
+    public static void LoadLevel(string name)
+    {
+        SceneManager.LoadScene(name);
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// The default key set and the alternative one.
+/// </summary>
+public enum KeyboardSettingsType
+{
+    Default,
+    Alternative
+}
