@@ -10,6 +10,9 @@ namespace Example
         public static void Register()
         {
             Engine.RegisterScene("MainMenu", MainMenu);
+            Engine.RegisterScene("Loading", Loading);
+            // Every level's map is the hunt scene.
+            foreach (var map in new[] { "Forest", "Taiga" }) Engine.RegisterScene(map, Hunt);
         }
 
         // The level catalogue; each level's map names a hunt scene.
@@ -29,11 +32,43 @@ namespace Example
         static void MainMenu()
         {
             LevelCatalogue();
+            Obj("Main Camera", null, new Vector3(0, 1, -10)).Add<Camera>().gameObject.tag = "MainCamera";
+            Obj("EventSystem").Add<UnityEngine.EventSystems.EventSystem>();
             var canvas = UI("Canvas");
             var coins = UI("CoinLabel", canvas.transform);
             var coinText = Label("Coins", coins.transform, "0");
             var tween = coinText.gameObject.Add<TweenScale>(t => { t.from = Vector3.one * 1.3f; t.to = Vector3.one; t.duration = 0.3f; });
             coins.Add<BHCoinLabel>(c => { c.moneyLabel = new[] { coinText }; c.scale = tween; });
+
+            // The menu template's buttons and panels; every panel is open, so each job can be reached.
+            var menu = UI("Menu", canvas.transform).Add<UITemplateMenu>();
+            GameObject Panel(string name) => UI(name, canvas.transform);
+            menu.templateWidgets = new TemplateWidgets { logo = Panel("Logo"), setting = Panel("SettingsPanel"), level = Panel("LevelPanel"),
+                mission = Panel("MissionPanel"), weapon = Panel("WeaponPanel"), inApp = Panel("InAppPanel") };
+            menu.templateButtons = new TemplateButtons { playButton = Btn("PlayButton", menu.transform, menu.OnPlayButton_Click).gameObject,
+                settingButton = Btn("SettingButton", menu.transform, menu.OnSettingButton_Click).gameObject,
+                backButton = Btn("BackButton", menu.transform, menu.OnBackButton_Click).gameObject,
+                inAppButton = Btn("InAppButton", menu.transform).gameObject };
+            MenuJobs(menu);
+            MenuSettings(menu);
         }
+
+        static void Loading() => LoadingScreen();
+
+        static void Hunt()
+        {
+            LevelCatalogue();
+            HuntPlayer();
+            HuntAnimals();
+            HuntWorld();
+        }
+
+        // Each issue's part of the scenes lives in a file of its own.
+        static partial void MenuJobs(UITemplateMenu menu);     // MenuScene.cs: store, weapons, locations, missions, trophies, bonus, achievements
+        static partial void MenuSettings(UITemplateMenu menu); // SettingsScene.cs: graphics, sound, key bindings, music
+        static partial void LoadingScreen();                // HuntWorldScene.cs
+        static partial void HuntPlayer();                   // HuntPlayerScene.cs: player, rifles, HUD, inventory, pause
+        static partial void HuntAnimals();                  // HuntAnimalsScene.cs: animals, scoring, danger, backpack
+        static partial void HuntWorld();                    // HuntWorldScene.cs: dog, death, level UI, audio, weather, small parts
     }
 }
