@@ -51,7 +51,7 @@ namespace Example
 
         public bool Ended => quit || Engine.QuitRequested;
 
-        static string F(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
+        static string F(float v) => (Math.Abs(v) < 0.005f ? 0f : v).ToString("0.##", CultureInfo.InvariantCulture);
         static string V(Vector3 v) => "(" + F(v.x) + ", " + F(v.y) + ", " + F(v.z) + ")";
 
         void Frames(int n)
