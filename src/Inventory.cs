@@ -18,6 +18,8 @@ public class Inventory : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        // The gun chosen in the menu is read from prefs before Start puts it in hand.
+        BHGameSetting.ReadPrefs();
     }
 
     void Start()
