@@ -16,7 +16,7 @@ namespace Tests
             Assert.Contains("Player  pos (0, 1.58, 12.2)", game.Do("key Space\nwait 0.2\nshow Player"));
             // Sensitivity 0.5 times the rifle's multiplier 2, one degree a frame; Mouse Y up looks down when inverted.
             var look = game.Do("wait 1\naxis Mouse X 1\naxis Mouse Y 1\nwait 0.5\naxis Mouse X 0\naxis Mouse Y 0\nshow Player");
-            Assert.Contains("Player  pos (0, 1, 12.2)  rot (-0, 29, 0)", look);
+            Assert.Contains("Player  pos (0, 1, 12.2)  rot (0, 29, 0)", look);
             Assert.Contains("Head  pos (0, 1.7, 12.2)  rot (29, 0, 0)", look);
         }
 
@@ -27,7 +27,7 @@ namespace Tests
             Assert.Contains("Head  pos (0, 1.7, 0)  rot (357, 0, 0)", game.Do("key Mouse0\nwait 0.1\nshow Head"));
             game.Do("wait 1.5\nkey Mouse1\nwait 0.5\naxis Mouse X 1\nwait 0.5\naxis Mouse X 0");
             var zoomed = game.Do("show Player");
-            Assert.Matches(@"Player  pos \(0, 1, 0\)  rot \(-0, \d\.\d+, 0\)", zoomed); // 0.25 a frame (not 2), and the sway
+            Assert.Matches(@"Player  pos \(0, 1, 0\)  rot \(0, \d\.\d+, 0\)", zoomed); // 0.25 a frame (not 2), and the sway
             Assert.NotEqual(zoomed, game.Do("wait 1\nshow Player"));
         }
 
