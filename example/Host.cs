@@ -174,6 +174,7 @@ namespace Example
                     case UISlider x: Add("value " + F(x.value)); break;
                     case Button x: Add(x.interactable ? "button" : "button (not interactable)"); break;
                     case Camera x: Add("camera fov " + F(x.fieldOfView) + " far " + F(x.farClipPlane) + off); break;
+                    case UnityEngine.PostProcessing.PostProcessingBehaviour x: Add("post " + (x.profile == null ? "none" : x.profile.name + (x.profile.ambientOcclusion.enabled ? " ao" : "") + (x.profile.depthOfField.enabled ? " dof" : "") + (x.profile.motionBlur.enabled ? " blur" : ""))); break;
                     case Light x: Add("light " + F(x.intensity) + off); break;
                     case Animator x: Add("anim " + State(x) + off); break;
                     case bl_Hud x: Add("hud " + (x.HudInfo.m_Hide ? "hidden" : "shown")); break;
