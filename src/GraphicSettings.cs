@@ -479,6 +479,7 @@ public class GraphicSettings : MonoBehaviour
 
     void ChangeTextureQuality(int num)
     {
+        PlayerPrefsHelper.SetInt("TextureQuality", num);
         if (!auto)
         {
             // A manual change outside a preset switches the screen to Custom (6).
@@ -486,7 +487,6 @@ public class GraphicSettings : MonoBehaviour
             qualityDrop.value = 6;
         }
         QualitySettings.masterTextureLimit = num;
-        PlayerPrefsHelper.SetInt("TextureQuality", num);
     }
 
     void SetVSyncCount(int value)
@@ -498,6 +498,7 @@ public class GraphicSettings : MonoBehaviour
 
     void ChangeVSyncCount(int num)
     {
+        PlayerPrefsHelper.SetInt("VSyncCount", num);
         if (!auto)
         {
             ChangeQuality(6);
@@ -505,7 +506,6 @@ public class GraphicSettings : MonoBehaviour
         }
         vSyncCountText.AddComponent<LocalizeUIText>();
         QualitySettings.vSyncCount = num;
-        PlayerPrefsHelper.SetInt("VSyncCount", num);
     }
 
     void SetAntiAliasing(int value)
@@ -517,6 +517,7 @@ public class GraphicSettings : MonoBehaviour
 
     void ChangeAntiAliasing(int num)
     {
+        PlayerPrefsHelper.SetInt("AntiAliasing", num);
         if (!auto)
         {
             ChangeQuality(6);
@@ -524,7 +525,6 @@ public class GraphicSettings : MonoBehaviour
         }
         antiAliasingText.AddComponent<LocalizeUIText>();
         QualitySettings.antiAliasing = num;
-        PlayerPrefsHelper.SetInt("AntiAliasing", num);
     }
 
     void SetViewDistance(int value)
@@ -551,6 +551,7 @@ public class GraphicSettings : MonoBehaviour
 
     void ChangeShadows(int num)
     {
+        PlayerPrefsHelper.SetInt("Shadows", num);
         if (!auto)
         {
             ChangeQuality(6);
@@ -558,7 +559,6 @@ public class GraphicSettings : MonoBehaviour
         }
         shadowsText.AddComponent<LocalizeUIText>();
         QualitySettings.shadows = (ShadowQuality)num;
-        PlayerPrefsHelper.SetInt("Shadows", num);
     }
 
     void SetShadowsResolution(int value)
@@ -570,6 +570,7 @@ public class GraphicSettings : MonoBehaviour
 
     void ChangeShadowsResolution(int num)
     {
+        PlayerPrefsHelper.SetInt("ShadowsResolution", num);
         if (!auto)
         {
             ChangeQuality(6);
@@ -577,7 +578,6 @@ public class GraphicSettings : MonoBehaviour
         }
         shadowsResolutionText.AddComponent<LocalizeUIText>();
         QualitySettings.shadowResolution = (ShadowResolution)num;
-        PlayerPrefsHelper.SetInt("ShadowsResolution", num);
     }
 
     void SetSlowMotion()

@@ -118,10 +118,11 @@ namespace UnityEngine
         public static void Quit() => Engine.QuitRequested = true;
     }
 
+    // The resolution set is kept in the prefs, as the player keeps it, and taken up at the next start.
     public static class Screen
     {
-        public static int width = 1920;
-        public static int height = 1080;
+        public static int width = PlayerPrefs.GetInt("Screenmanager Resolution Width", 1920);
+        public static int height = PlayerPrefs.GetInt("Screenmanager Resolution Height", 1080);
         public static bool fullScreen = true;
         public static Resolution[] resolutions = {
             new Resolution { width = 1280, height = 720, refreshRate = 60 },
@@ -129,7 +130,12 @@ namespace UnityEngine
             new Resolution { width = 1920, height = 1080, refreshRate = 60 },
         };
         public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full)
+        {
+            width = w; height = h; fullScreen = full;
+            PlayerPrefs.SetInt("Screenmanager Resolution Width", w);
+            PlayerPrefs.SetInt("Screenmanager Resolution Height", h);
+        }
     }
 
     public enum ShadowQuality { Disable, HardOnly, All }

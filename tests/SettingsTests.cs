@@ -1,0 +1,34 @@
+using Xunit;
+
+namespace Tests
+{
+    public class SettingsTests
+    {
+        [Fact]
+        public void GraphicsPresetManualChangeAndSavedValues()
+        {
+            using var game = new Game();
+            var shown = game.Do("set Quality 5\nshow");
+            Assert.Contains("camera fov 60 far 500  post MenuProfile ao dof blur", shown);
+            Assert.Contains("Shadows  value 2 \"All\"", shown);
+            // A manual change switches to Custom and the dropdown keeps the value chosen.
+            shown = game.Do("set Shadows 1\nshow GraphicSettings");
+            Assert.Contains("Quality  value 6 \"Custom\"", shown);
+            Assert.Contains("Shadows  value 1 \"Hard\"", shown);
+            shown = game.Do("click MotionBlur\nset ViewDistance 8\nset Resolution 0\nset Sensitivity 3\nclick InvertMouse\nshow");
+            Assert.Contains("far 800  post MenuProfile ao dof\n", shown);
+            using var again = game.Restart();
+            shown = again.Do("show");
+            Assert.Contains("far 800  post MenuProfile ao dof\n", shown);
+            Assert.Contains("Quality  value 6 \"Custom\"", shown);
+            Assert.Contains("Shadows  value 1 \"Hard\"", shown);
+            Assert.Contains("AntiAliasing  value 3 \"8x\"", shown);
+            Assert.Contains("Resolution  value 0 \"1280 x 720 60Hz\"", shown);
+            Assert.Contains("Sensitivity  value 3", shown);
+            Assert.Contains("InvertMouseOn", shown);
+            Assert.Contains("QualityLabel  text \"Quality\"", shown);
+            // Post-processing off takes the profile off the camera.
+            Assert.Contains("far 800  post none", again.Do("click PostProcessing\nshow"));
+        }
+    }
+}
