@@ -30,5 +30,37 @@ namespace Tests
             // Post-processing off takes the profile off the camera.
             Assert.Contains("far 800  post none", again.Do("click PostProcessing\nshow"));
         }
+
+        [Fact]
+        public void SoundPanelSlidersSwitchChannelsAndMuteButtonsRestore()
+        {
+            using var game = new Game();
+            var shown = game.Do("set SoundSlider 0.6\nset MusicSlider 0\nshow SoundPanel");
+            Assert.Contains("SoundSlider  value 0.6\n  SoundOn", shown);
+            Assert.Contains("MusicSlider  value 0\n  MusicOff", shown);
+            Assert.Contains("\"MusicEnabled\": 0", game.Prefs);
+            shown = game.Do("set MusicSlider 0.5\nclick SoundOn\nshow SoundPanel");
+            Assert.Contains("SoundSlider  value 0\n  SoundOff", shown);
+            Assert.Contains("MusicSlider  value 0.5\n  MusicOn", shown);
+            Assert.Contains("SoundSlider  value 0.6\n  SoundOn", game.Do("click SoundOff\nshow SoundPanel"));
+            using var again = game.Restart();
+            shown = again.Do("show SoundPanel");
+            Assert.Contains("SoundSlider  value 0.6\n  SoundOn", shown);
+            Assert.Contains("MusicSlider  value 0.5\n  MusicOn", shown);
+        }
+
+        [Fact]
+        public void SoundBarSwitchesSoundThroughTheMenuAndRemembersTheVolume()
+        {
+            using var game = new Game();
+            Assert.Contains("SoundBar  value 0\n", game.Do("set SoundBar 0.7\nclick SoundEnabledButton\nshow SoundBar"));
+            Assert.Contains("SoundBar  value 0.7", game.Do("click SoundDisabledButton\nshow SoundBar"));
+            game.Do("set SoundBar 0");
+            Assert.Contains("\"SoundEnabled\": 0", game.Prefs);
+            game.Do("set SoundBar 0.4");
+            Assert.Contains("\"SoundEnabled\": 1", game.Prefs);
+            using var again = game.Restart();
+            Assert.Contains("SoundBar  value 0.4", again.Do("show SoundBar"));
+        }
     }
 }
