@@ -100,8 +100,8 @@ public class RFKeyboardSettings : MonoBehaviour, ISelectHandler, IEventSystemHan
 		if (string.IsNullOrEmpty(this.BindText.text))
 		{
 			this.BindText.text = this.prevKey;
-			// Builds a fresh enumerator, which does not stop the coroutine already running.
-			base.StopCoroutine(this.KeyDetect());
+			RFKeyboardSettings.isSelect = false;
+			base.StopAllCoroutines();
 		}
 		if (this.InactiveSprite)
 		{
@@ -131,11 +131,10 @@ public class RFKeyboardSettings : MonoBehaviour, ISelectHandler, IEventSystemHan
 				KeyCode c = (KeyCode)obj;
 				if (Input.GetKeyDown(c))
 				{
-					// Escape closes the widget but is still stored as the pressed key, since the
-					// last key down in the same frame wins.
+					// Escape gives up: the widget is deselected and keeps its key.
 					if (Input.GetKeyDown(KeyCode.Escape))
 					{
-						this.OnDeselect(null);
+						EventSystem.current.SetSelectedGameObject(null);
 					}
 					else if (Input.GetKeyDown(KeyCode.Mouse0))
 					{

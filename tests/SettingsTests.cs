@@ -62,5 +62,35 @@ namespace Tests
             using var again = game.Restart();
             Assert.Contains("SoundBar  value 0.4", again.Do("show SoundBar"));
         }
+
+        [Fact]
+        public void KeyBindingTakesTheNextKeyAndIsReadAtTheNextStart()
+        {
+            using var game = new Game();
+            Assert.Contains("UseBinding  image key_active\n  UseKey  text \"\"", game.Do("click UseKey\nshow UseBinding"));
+            Assert.Contains("UseBinding  image key_idle\n  UseKey  text \"K\"", game.Do("key K\nshow UseBinding"));
+            // A key bound to another action leaves that one None.
+            var shown = game.Do("click JumpKey\nkey K\nshow KeyBindings");
+            Assert.Contains("UseKey  text \"None\"", shown);
+            Assert.Contains("JumpKey  text \"K\"", shown);
+            using var again = game.Restart();
+            shown = again.Do("show KeyBindings");
+            Assert.Contains("UseKey  text \"None\"", shown);
+            Assert.Contains("JumpKey  text \"K\"", shown);
+            again.Do("click DefaultKeysButton");
+            using var third = again.Restart();
+            shown = third.Do("show KeyBindings");
+            Assert.Contains("UseKey  text \"E\"", shown);
+            Assert.Contains("JumpKey  text \"Space\"", shown);
+        }
+
+        [Fact]
+        public void EscapeWhileBindingGivesUpAndTheBindingCanBeChosenAgain()
+        {
+            using var game = new Game();
+            Assert.Contains("ReloadBinding  image key_idle\n  ReloadKey  text \"R\"", game.Do("click ReloadKey\nkey Escape\nkey T\nshow ReloadBinding"));
+            Assert.DoesNotContain("KeyboardSettingsPrefsKey", game.Prefs);
+            Assert.Contains("ReloadKey  text \"Y\"", game.Do("click ReloadKey\nkey Y\nshow ReloadBinding"));
+        }
     }
 }
