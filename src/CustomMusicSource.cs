@@ -171,7 +171,7 @@ public class CustomMusicSource : MonoBehaviour {
 
     void SetFader(float from, float to, bool stop = false) {
         if (fader) {
-            Destroy(fader);
+            DestroyImmediate(fader);
         }
         // Equal endpoints create no fader, but a requested stop still happens, e.g. fading out
         // from volume 0.

@@ -33,6 +33,9 @@ public class MusicPlayer : MonoBehaviour
         current = (current + 1) % tracks.Length;
         GameObject track = new GameObject(tracks[current].name);
         track.transform.SetParent(transform);
-        track.AddComponent<CustomMusicSource>().Clip = tracks[current];
+        CustomMusicSource source = track.AddComponent<CustomMusicSource>();
+        source.Clip = tracks[current];
+        // The fade-in ends at the music setting's volume.
+        source.MaxVolume = UserSettings.MusicVolume * Volume;
     }
 }

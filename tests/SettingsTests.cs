@@ -92,5 +92,27 @@ namespace Tests
             Assert.DoesNotContain("KeyboardSettingsPrefsKey", game.Prefs);
             Assert.Contains("ReloadKey  text \"Y\"", game.Do("click ReloadKey\nkey Y\nshow ReloadBinding"));
         }
+
+        [Fact]
+        public void MenuMusicFadesHandsOnAndFollowsTheMusicSetting()
+        {
+            using var game = new Game(prefs: "{\"MusicVolume\": 0.5}");
+            Assert.Contains("sound menu_theme_1 volume 0.5", game.StartOutput);
+            Assert.Contains("playing menu_theme_1 volume 0.5", game.Do("wait 2\nshow MusicPlayer"));
+            Assert.Contains("playing menu_theme_1 volume 0.8", game.Do("set MusicSlider 0.8\nshow MusicPlayer"));
+            // Music off pauses it (silent), on resumes it at the music volume.
+            Assert.Contains("playing menu_theme_1 volume 0\n", game.Do("set MusicSlider 0\nwait 1\nshow MusicPlayer"));
+            Assert.Contains("playing menu_theme_1 volume 0.3", game.Do("set MusicSlider 0.3\nshow MusicPlayer"));
+            var shown = game.Do("wait 5\nshow MusicPlayer");
+            Assert.Contains("sound menu_theme_2 volume 0.3", shown);
+            Assert.DoesNotContain("menu_theme_1", shown);
+        }
+
+        [Fact]
+        public void MusicSwitchedOffWhileFadingInStaysSilent()
+        {
+            using var game = new Game();
+            Assert.Contains("playing menu_theme_1 volume 0\n", game.Do("set MusicSlider 0\nwait 2\nshow MusicPlayer"));
+        }
     }
 }
