@@ -167,7 +167,10 @@ namespace Example
                 switch (c)
                 {
                     case Text x: Add("text \"" + x.text.Replace("\n", "\\n") + "\"" + off); break;
-                    case Image x: Add("image " + (x.sprite ? x.sprite.name : "none") + (x.fillAmount < 1f ? " fill " + F(x.fillAmount) : "") + off); break;
+                    case Image x: Add("image " + (x.sprite ? x.sprite.name : "none") + (x.fillAmount < 1f ? " fill " + F(x.fillAmount) : "")
+                        + (x.color != Color.white ? " color (" + F(x.color.r) + ", " + F(x.color.g) + ", " + F(x.color.b) + ", " + F(x.color.a) + ")" : "") + off); break;
+                    case AspectRatioFitter x: Add("aspect " + F(x.aspectRatio)); break;
+                    case UIWidget x: Add("anchors bottom " + x.bottomAnchor.absolute + " top " + x.topAnchor.absolute); break;
                     case CanvasGroup x: Add("alpha " + F(x.alpha)); break;
                     case Slider x: Add("value " + F(x.value)); break;
                     case Dropdown x: Add("value " + x.value + (x.value < x.options.Count ? " \"" + x.options[x.value].text + "\"" : "")); break;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI: UnityEvent, CanvasGroup, GUI labels and buttons, the UI widgets (Text, Image, Button, Slider, Dropdown) and EventSystem selection and pointer events.
+// Stand-in for the Unity engine's UI: UnityEvent, CanvasGroup, GUI labels and buttons, the UI widgets (Text, Image, Button, Slider, Dropdown, ScrollRect) and EventSystem selection and pointer events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -194,6 +194,24 @@ namespace UnityEngine.UI
         }
         public void AddOptions(List<string> texts) => options.AddRange(texts.Select(t => new OptionData(t)));
         public void ClearOptions() { options.Clear(); m_Value = 0; }
+    }
+
+    // The pointer drags the scroll rect it last went down on: while mouse button 0 is held, the content
+    // follows the pointer's motion (the Mouse X and Mouse Y axes, in pixels a frame).
+    public class ScrollRect : MonoBehaviour, IPointerDownHandler, IFrameUpdate
+    {
+        static ScrollRect s_Pointed;
+        public RectTransform content;
+        public bool horizontal = true;
+        public bool vertical = true;
+
+        public void OnPointerDown(PointerEventData eventData) => s_Pointed = this;
+
+        void IFrameUpdate.FrameUpdate()
+        {
+            if (s_Pointed != this || content == null || !Input.GetMouseButton(0)) return;
+            content.anchoredPosition += new Vector2(horizontal ? Input.GetAxis("Mouse X") : 0f, vertical ? Input.GetAxis("Mouse Y") : 0f);
+        }
     }
 
     public class AspectRatioFitter : MonoBehaviour
