@@ -241,31 +241,42 @@ public class BHStoreManager : MonoBehaviour
     {
         for (int j = 0; j < weapons.Length; j++)
         {
-            // Both the key and the index must match. Map buttons pass id 0, so a map purchase can
-            // only match weapons[0], and only when the keys are equal.
+            // Both the key and the index must match.
             if (weapons[j].keyPlayerPrefs == index && j == id)
             {
-                if (gameCurrency.money >= weapons[j].priceGun)
-                {
-                    BHGameSetting.SetBuyWeaponst(weapons[j].keyPlayerPrefs, "unlock");
-                    // The balance is checked first, so it never goes below zero.
-                    BHGameSetting.SetMoney(gameCurrency.money - weapons[j].priceGun);
-                    SoundPlayer.Instance.Play("reload_sniper");
-                }
-                else
-                {
-                    for (int d = 0; d < gameCurrency.moneyLabel.Length; d++)
-                    {
-                        gameCurrency.moneyLabel[d].GetComponent<TweenScale>().PlayForward();
-                    }
-                    SoundPlayer.Instance.Play("no");
-                }
+                Purchase(weapons[j].keyPlayerPrefs, weapons[j].priceGun);
+            }
+        }
+        // Map buttons pass id 0; a map is matched by its key.
+        for (int j = 0; j < map.Length; j++)
+        {
+            if (map[j].keyPlayerPrefs == index)
+            {
+                Purchase(map[j].keyPlayerPrefs, map[j].priceMap);
             }
         }
 
         // The buttons are rebuilt after a delay of 0.1 s instead of inside the click handler that
         // is currently running.
         Invoke("PurchaseCompleted", 0.1f);
+    }
+    void Purchase(string key, int price)
+    {
+        if (gameCurrency.money >= price)
+        {
+            BHGameSetting.SetBuyWeaponst(key, "unlock");
+            // The balance is checked first, so it never goes below zero.
+            BHGameSetting.SetMoney(gameCurrency.money - price);
+            SoundPlayer.Instance.Play("reload_sniper");
+        }
+        else
+        {
+            for (int d = 0; d < gameCurrency.moneyLabel.Length; d++)
+            {
+                gameCurrency.moneyLabel[d].GetComponent<TweenScale>().PlayForward();
+            }
+            SoundPlayer.Instance.Play("no");
+        }
     }
     void PurchaseCompleted()
     {
