@@ -134,7 +134,8 @@ namespace Example
 
         void Show(string name)
         {
-            Engine.Write("scene " + Engine.SceneName + " timeScale " + F(Time.timeScale) + " cursor " + (Cursor.visible ? "free" : "locked"));
+            Engine.Write("scene " + Engine.SceneName + " timeScale " + F(Time.timeScale) + " cursor " + (Cursor.visible ? "free" : "locked")
+                + (RenderSettings.fog ? " fog " + F(RenderSettings.fogDensity) : ""));
             var roots = name == null
                 ? Engine.Objects.Where(g => g.activeInHierarchy && g.transform.parent == null).ToList()
                 : new List<GameObject> { Find(name) };
@@ -176,12 +177,15 @@ namespace Example
                     case Camera x: Add("camera fov " + F(x.fieldOfView) + " far " + F(x.farClipPlane) + off); break;
                     case Light x: Add("light " + F(x.intensity) + off); break;
                     case Animator x: Add("anim " + State(x) + off); break;
+                    case VolumeControll x: Add("mixer" + string.Concat(MixerFloats.Select(n => x.Mixer.GetFloat(n, out var v) ? " " + n + " " + F(v) : ""))); break;
                     case bl_Hud x: Add("hud " + (x.HudInfo.m_Hide ? "hidden" : "shown")); break;
                     case AudioSource x: if (x.isPlaying) Add("playing " + x.clip.name + " volume " + F(x.volume)); break;
                 }
             }
             return d.ToString();
         }
+
+        static readonly string[] MixerFloats = { "SoundValue", "WeaponValue", "MusicValue", "PitchSound", "PitchWeapon", "PitchForest", "ActionValue" };
 
         static string State(Animator a)
         {

@@ -54,13 +54,15 @@ namespace UnityEngine
             foreach (var go in s_Objects.Where(g => g.transform.m_Parent == null && !g.m_KeepOnLoad).ToList()) DestroyNow(go);
             SceneName = name;
             Time.s_TimeSinceLevelLoad = 0f;
+            RenderSettings.fog = false; // each scene brings its own render settings
+            RenderSettings.fogDensity = 0f;
             s_Loading = true;
             try { s_Scenes[name](); }
             finally { s_Loading = false; }
             foreach (var go in s_Objects.ToList()) RefreshObject(go);
         }
 
-        // Runs one frame of 1/60 s: Start, FixedUpdate and physics, Update, Invoke, coroutines, animation, audio, LateUpdate, OnGUI, destruction, scene change.
+        // Runs one frame of 1/60 s: Start, FixedUpdate and physics, Update, Invoke, coroutines, animation, audio, LateUpdate, destruction, OnGUI, scene change.
         public static void Step()
         {
             s_InFrame = true;
@@ -84,10 +86,10 @@ namespace UnityEngine
                 foreach (var c in AllComponents<IFrameUpdate>()) c.FrameUpdate();
                 RunStarts();
                 Broadcast("LateUpdate");
+                RunDestroys(); // after the update loop, before rendering and OnGUI
                 GUI.BeginFrame();
                 Broadcast("OnGUI");
                 RunCoroutines(true);
-                RunDestroys();
                 Input.EndFrame();
             }
             finally { s_InFrame = false; }

@@ -13,6 +13,8 @@ namespace UnityEngine.Events
     {
         public abstract void RemoveAllListeners();
         public abstract int ListenerCount { get; }
+        // A listener whose target object is destroyed is skipped, as the engine does.
+        protected static bool AllowInvoke(Delegate call) => !(call.Target is UnityEngine.Object o) || o;
     }
 
     [Serializable]
@@ -23,7 +25,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
         public override void RemoveAllListeners() => m_Calls.Clear();
         public override int ListenerCount => m_Calls.Count;
-        public void Invoke() { foreach (var c in m_Calls.ToList()) c(); }
+        public void Invoke() { foreach (var c in m_Calls.ToList()) if (AllowInvoke(c)) c(); }
     }
 
     [Serializable]
@@ -34,7 +36,7 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
         public override void RemoveAllListeners() => m_Calls.Clear();
         public override int ListenerCount => m_Calls.Count;
-        public void Invoke(T0 arg) { foreach (var c in m_Calls.ToList()) c(arg); }
+        public void Invoke(T0 arg) { foreach (var c in m_Calls.ToList()) if (AllowInvoke(c)) c(arg); }
     }
 }
 
