@@ -93,7 +93,7 @@ public class CustomAudioSource : MonoBehaviour
     }
 
     /// <summary>
-    /// Set only when Pause finds the source playing. Resume plays again only in that case.
+    /// Set when Pause finds the source playing or a loop pass waiting. Resume plays again only in that case.
     /// </summary>
     private bool needToContinue;
     // Update is called once per frame
@@ -176,6 +176,7 @@ public class CustomAudioSource : MonoBehaviour
 
     public void Pause()
     {
+        needToContinue |= IsInvoking("Play");
         CancelInvoke("Play");
 
         if (!source)

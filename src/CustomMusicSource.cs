@@ -26,6 +26,9 @@ public class CustomMusicSource : MonoBehaviour {
 
         UserSettings.MusicChanged += HandleMusicChanged;
         UserSettings.MusicVolumeChanged += HandleMusicVolumeChanged;
+        NGameMenu.PauseEvent += HandlePauseEvent;
+        NGameMenu.ResumeEvent += HandleResumeEvent;
+        NGameMenu.EndEvent += HandleEndEvent;
 
         // Music off at start: drop the fade-in and play silently with Wait set, so Update doesn't
         // treat the track as finished and it can resume later.
@@ -56,6 +59,9 @@ public class CustomMusicSource : MonoBehaviour {
         // Static events would keep calling into a destroyed object if not removed.
         UserSettings.MusicChanged -= HandleMusicChanged;
         UserSettings.MusicVolumeChanged -= HandleMusicVolumeChanged;
+        NGameMenu.PauseEvent -= HandlePauseEvent;
+        NGameMenu.ResumeEvent -= HandleResumeEvent;
+        NGameMenu.EndEvent -= HandleEndEvent;
     }
 
     void HandlePauseEvent() {

@@ -19,6 +19,12 @@ public class NGameMenu : MonoBehaviour
     }
 
     public static NGameMenu Instance;
+    /// <summary>
+    /// Raised when the game pauses, runs again and ends; the music fades out, comes back and stops by them.
+    /// </summary>
+    public static event System.Action PauseEvent;
+    public static event System.Action ResumeEvent;
+    public static event System.Action EndEvent;
 
     public NGameMenuState State;
     public GameObject pausePanel;
@@ -60,5 +66,11 @@ public class NGameMenu : MonoBehaviour
         Time.timeScale = pause ? 0f : 1f;
         MouseLock.MouseLocked = state == NGameMenuState.Play;
         BHEventAggregator.gameState.Invoke(state.ToString());
+        if (pause)
+            PauseEvent?.Invoke();
+        else if (state == NGameMenuState.Play)
+            ResumeEvent?.Invoke();
+        else
+            EndEvent?.Invoke();
     }
 }
