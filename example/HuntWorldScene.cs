@@ -60,6 +60,10 @@ namespace Example
             settings.Music = UI("MusicSlider", settings.transform).Add<UISlider>(s => s.onChange.AddListener(settings.SetMusicVolume));
             settings.MusicEnable = Img("MusicOn", settings.transform).gameObject;
             settings.MusicDisable = Img("MusicOff", settings.transform).gameObject;
+            // The level's graphics settings reach the rifle, the player and the player's camera.
+            var fpsCamera = GameObject.Find("FPSCamera");
+            GraphicSettingsWidget(window.transform, fpsCamera.GetComponent<Camera>(), fpsCamera.Add<UnityEngine.PostProcessing.PostProcessingBehaviour>(),
+                new UnityEngine.PostProcessing.PostProcessingProfile { name = "HuntProfile" });
             ui.LossPanel = UI("LossPanel", ui.transform).Inactive();
             Label("LossTitle", ui.LossPanel.transform, "You died");
             LevelButtons(ui, ui.LossPanel.transform);

@@ -219,6 +219,18 @@ namespace Tests
             Assert.Contains("Player  pos (0, 1, 2.07)", resumed);
         }
 
+        [Fact]
+        public void PauseSettingsReachTheRifleAndThePlayersLook()
+        {
+            using var game = Hunt("{\"Rifle_ammo\": 5, \"IsSlowMotion\": 0}");
+            game.Do("key Escape\nclick SlowMotion\nset Sensitivity 3\nclick InvertMouse\nkey Escape");
+            var look = game.Do("axis Mouse X 1\naxis Mouse Y 1\nwait 0.1\naxis Mouse X 0\naxis Mouse Y 0\nshow Player");
+            Assert.Contains("Player  pos (0, 1, 0)  rot (0, 30, 0)", look); // 3 x the rifle's 2 a frame
+            Assert.Contains("Head  pos (0, 1.7, 0)  rot (30, 0, 0)", look); // inverted: up looks down
+            game.Do("axis Mouse Y -1\nwait 0.1\naxis Mouse Y 0\naxis Mouse X -1\nwait 0.1\naxis Mouse X 0");
+            Assert.Contains("BulletCamera", game.Do("key Mouse0\nwait 0.3\nshow"));
+        }
+
         static int Count(string text, string part) => text.Split(part).Length - 1;
     }
 }
