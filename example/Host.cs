@@ -113,15 +113,17 @@ namespace Example
         {
             var dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
+            var words = arg?.Split(' ') ?? new string[0];
             var component = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == typeName)
                 ?? throw new Exception(go.name + " has no " + typeName);
             var m = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1))
                 ?? component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1)
+                ?? component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance).FirstOrDefault(x => x.Name == method && x.GetParameters().Length == words.Length)
                 ?? throw new Exception(typeName + " has no public " + method);
             var ps = m.GetParameters();
-            object[] args = ps.Length == 0 ? null : new[] { Convert(arg, ps[0].ParameterType) };
-            try { m.Invoke(component, args); }
+            object[] args = ps.Length == 1 ? new[] { Convert(arg, ps[0].ParameterType) } : ps.Select((p, i) => Convert(words[i], p.ParameterType)).ToArray();
+            try { var r = m.Invoke(component, args); if (r != null) Engine.Write("returned " + (r is UnityEngine.Object o ? o.name : r)); }
             catch (TargetInvocationException e) { Engine.Report(e.InnerException, component, method); }
         }
 
@@ -129,6 +131,7 @@ namespace Example
         {
             if (arg == null) return type.IsValueType ? Activator.CreateInstance(type) : null;
             if (type.IsEnum) return Enum.Parse(type, arg, true);
+            if (typeof(Component).IsAssignableFrom(type)) return Find(arg).GetComponent(type);
             return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }
 
@@ -175,8 +178,9 @@ namespace Example
                     case Button x: Add(x.interactable ? "button" : "button (not interactable)"); break;
                     case Camera x: Add("camera fov " + F(x.fieldOfView) + " far " + F(x.farClipPlane) + off); break;
                     case Light x: Add("light " + F(x.intensity) + off); break;
-                    case Animator x: Add("anim " + State(x) + off); break;
-                    case bl_Hud x: Add("hud " + (x.HudInfo.m_Hide ? "hidden" : "shown")); break;
+                    case Animator x: Add("anim " + State(x) + string.Concat(x.parameters.Select(p => " " + p.name + " " + (p.type == AnimatorControllerParameterType.Float
+                        ? F(x.GetFloat(p.name)) : x.GetBool(p.name) ? "true" : "false"))) + off); break;
+                    case bl_Hud x: Add("hud " + (x.HudInfo.m_Hide ? "hidden" : "shown") + (x.HudInfo.m_Icon ? " icon " + x.HudInfo.m_Icon.name : "")); break;
                     case AudioSource x: if (x.isPlaying) Add("playing " + x.clip.name + " volume " + F(x.volume)); break;
                 }
             }

@@ -104,6 +104,9 @@ namespace UnityEngine
         public bool IsName(string name) => m_Name == name;
     }
 
+    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+    public class AnimatorControllerParameter { public string name; public AnimatorControllerParameterType type; }
+
     // States are the controller's clips by name; the first is the default state.
     public class Animator : Behaviour, IFrameUpdate
     {
@@ -145,6 +148,9 @@ namespace UnityEngine
         public int GetInteger(string name) => m_Params.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetTrigger(string name) => m_Params[name] = true;
         public void ResetTrigger(string name) => m_Params.Remove(name);
+        // The parameters set so far.
+        public AnimatorControllerParameter[] parameters => m_Params.Select(p => new AnimatorControllerParameter { name = p.Key,
+            type = p.Value is float ? AnimatorControllerParameterType.Float : p.Value is int ? AnimatorControllerParameterType.Int : AnimatorControllerParameterType.Bool }).ToArray();
 
         // Advances the state; each clip event passed is sent to the scripts on this object, once a loop.
         void IFrameUpdate.FrameUpdate()
@@ -169,7 +175,7 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-    // Walks its transform straight toward the destination at speed.
+    // Walks its transform straight toward the destination at speed, on the flat navmesh at its own height.
     public class NavMeshAgent : Behaviour, IFrameUpdate
     {
         public float speed = 3.5f;
@@ -186,7 +192,7 @@ namespace UnityEngine.AI
         public bool SetDestination(Vector3 target)
         {
             if (!isActiveAndEnabled) { Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh."); return false; }
-            m_Destination = target;
+            m_Destination = new Vector3(target.x, transform.position.y, target.z);
             m_HasPath = true;
             return true;
         }
