@@ -7,7 +7,7 @@ public class AS_BulletHiter : MonoBehaviour
     public GameObject ParticleHit;
     public GameObject Text;
     internal GameObject RootObject;
-    internal GameObject DecayFX;
+    public GameObject DecayFX;
     public AudioClip[] Sounds;
     public UnityEngine.Audio.AudioMixerGroup MG;
     public float ParticleLifeTime = 5;
@@ -45,6 +45,7 @@ public class AS_BulletHiter : MonoBehaviour
             decayObj.transform.forward = bullet.position - (Vector3.up * 0.2f);
         }
         if (ParticleHit) Instantiate(ParticleHit, hit.point, hit.transform.rotation);
+        AddAudio(hit.point);
 
         // Hits on objects with no animal parent, or on a dead animal, still spawn effects but deal
         // no damage.

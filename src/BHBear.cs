@@ -146,7 +146,7 @@ public class BHBear : BHAnimalsLogic {
     public void OnNormal() {
         state = State.Normal;
     }
-    public virtual void OnEscape() {
+    public override void OnEscape() {
         state = State.Escape;
         base.OnEscape();
     }

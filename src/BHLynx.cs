@@ -141,7 +141,7 @@ public class BHLynx : BHAnimalsLogic {
     public void OnNormal() {
         state = State.Normal;
     }
-    public virtual void OnEscape() {
+    public override void OnEscape() {
         state = State.Escape;
         base.OnEscape();
     }
