@@ -21,6 +21,8 @@ namespace Example
             {
                 new AchivementsControll.Achivements { key = "shotall", title = "Shooter", description = "Fire 100 shots", count = 100 },
                 new AchivementsControll.Achivements { key = "accuracy", title = "Sniper", description = "Hit 5 shots in a row", count = 5 },
+                new AchivementsControll.Achivements { key = "danger", title = "Cold blood", description = "Kill 3 animals while no predator is on you", count = 3 },
+                new AchivementsControll.Achivements { key = "Boar", title = "Boar hunter", description = "Kill a boar", count = 1 },
             });
 
             Item rifleItem = NewItem(TypeItem.Weapon, "Rifle", 1, "Bolt-action rifle with a scope"),

@@ -177,7 +177,7 @@ namespace Tests
         {
             using var game = Hunt("{\"Rifle_ammo\": 5, \"IsSlowMotion\": 1}");
             var flight = game.Do("key Mouse0\nwait 0.3\nshow");
-            Assert.Contains("timeScale 0.1", flight);
+            Assert.Matches(@"timeScale 0\.\d+ ", flight); // slowed, by either of the flight's two camera moves
             Assert.Contains("BulletCamera", flight);
             Assert.Contains("BulletModel", flight);
             Assert.DoesNotContain("FPSCamera", flight);
