@@ -25,7 +25,7 @@ namespace Example
             var waypoints = Obj("Waypoints").Add<BHPoints>();
             foreach (var p in new[] { new Vector3(30, 0, 45), new Vector3(60, 0, 45), new Vector3(45, 0, 75), new Vector3(75, 0, 20), new Vector3(20, 0, 80) })
                 waypoints.points.Add(Obj("Point" + (waypoints.points.Count + 1), waypoints.transform, p).transform);
-            var grid = Obj("PointGrid").Add<BHCreaterPoints>(c => { c.step = 10; c.scale = 20; c.y = 10; });
+            var grid = Obj("PointGrid").Add<BHCreaterPoints>(c => { c.step = 20; c.scale = 40; c.y = 10; });
             grid.objToSpawn = grid.gameObject;
 
             Obj("GameLogics").Add<BHGameLogics>(g => g.rewards = new[]
