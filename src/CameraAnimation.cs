@@ -24,6 +24,10 @@ public class CameraAnimation : MonoBehaviour {
         if (animator.enabled)
             animator.enabled = false;
     }
+    private void OnDestroy()
+    {
+        BHWeaponEventAggregator.stateEvent.RemoveListener(SwichAnimation);
+    }
     public void SwichAnimation(BHWeaponEventAggregator.State state) 
     {
         if (state == BHWeaponEventAggregator.State.addToBackpack)

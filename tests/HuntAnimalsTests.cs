@@ -185,10 +185,11 @@ namespace Tests
             Assert.Equal(start, Where(game, "Player"));                      // and the view is back
 
             using var full = Hunt();
+            full.Do("scene Forest");                                          // the level again: the old camera hears no more
             Aim(full, "Deer/HeadHit");
             full.Do("key Mouse0\nwait 0.6");
             AtTheCarcass(full);
-            full.Do("key E\ncall Deer/Use Useable.OnIconClick\ncall Deer/Use Useable.OnIconClick\ncall Deer/Use Useable.OnIconClick"); // its icon clicked
+            Assert.DoesNotContain("log:", full.Do("key E\ncall Deer/Use Useable.OnIconClick\ncall Deer/Use Useable.OnIconClick\ncall Deer/Use Useable.OnIconClick\nwait 0.1")); // its icon clicked
             Assert.Contains("\"4 / 4\"", full.Do("call Deer/Use Useable.OnIconClick\nshow Capacity"));  // a full bag takes no more
             var shown = full.Do("wait 1.5\nshow Backpack");
             Assert.Contains("Backpack  alpha 1", shown);
