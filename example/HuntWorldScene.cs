@@ -128,21 +128,21 @@ namespace Example
         static AudioSource Looping(string name, Transform parent, AudioClip clip) =>
             Obj(name, parent).Add<AudioSource>(s => { s.clip = clip; s.loop = true; s.volume = 0.5f; });
 
-        // The view's animation: the backpack walk (issue 6) and the death. Its object sits under the player's head and
+        // The view's animation: the backpack walk and the death. Its object sits under the player's head and
         // stays in the scene when the dead player is hidden.
         static CameraAnimation CameraAnimationFor(Transform player)
         {
             var go = Obj("CameraAnimation", player.Find("Head"));
-            var animator = go.Add<Animator>(a => a.runtimeAnimatorController = Controller(Anim("idle", 1, true), Anim("backpack", 2), Anim("death", 1)));
+            var animator = go.Add<Animator>(a => a.runtimeAnimatorController = Controller(Anim("camera_idle", 1, true), Anim("backpack", 2), Anim("death", 1)));
             var source = go.Add<AudioSource>(s => s.playOnAwake = false);
             return go.Add<CameraAnimation>(c =>
             {
                 c.animator = animator;
                 c.animation = new CameraAnimation.Animation { backpack = "backpack", death = "death" };
                 c.source = source;
-                c.clip = Clip("backpack_pickup", 1);
+                c.clip = Clip("backpack_zip", 1);
                 c.delay = 0.5f;
-                c.speedMove = 4;
+                c.speedMove = 6;
                 c.player = player;
             });
         }
