@@ -17,14 +17,6 @@ namespace Example
             var target = Obj("Target", null, new Vector3(0, 1.5f, 40));
             target.Add<BoxCollider>(b => b.size = new Vector3(1, 2, 1));
             target.Add<AS_BulletHiter>(h => h.ParticleHit = Prefab("BloodFX"));
-            Obj("Achievements").Add<AchivementsControll>(a => a.achivements = new[]
-            {
-                new AchivementsControll.Achivements { key = "shotall", title = "Shooter", description = "Fire 100 shots", count = 100 },
-                new AchivementsControll.Achivements { key = "accuracy", title = "Sniper", description = "Hit 5 shots in a row", count = 5 },
-                new AchivementsControll.Achivements { key = "danger", title = "Cold blood", description = "Kill 3 animals while no predator is on you", count = 3 },
-                new AchivementsControll.Achivements { key = "Boar", title = "Boar hunter", description = "Kill a boar", count = 1 },
-            });
-
             Item rifleItem = NewItem(TypeItem.Weapon, "Rifle", 1, "Bolt-action rifle with a scope"),
                 carbineItem = NewItem(TypeItem.Weapon, "Carbine", 1, "Lever carbine, loaded round by round"),
                 rifleRounds = NewItem(TypeItem.Ammo, "RifleRounds", 15, "Rounds for the rifle"),

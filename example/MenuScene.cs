@@ -24,9 +24,6 @@ namespace Example
             BHLevelInfo.Missions Mission(int money, int time) => new BHLevelInfo.Missions { parametersLevel = new BHLevelInfo.ParametersLevel { money = money, time = time } };
             Obj("LevelInfo").Add<BHLevelInfo>(l => l.location = new[] { new BHLevelInfo.Location { name = "Forest",
                 mission = new[] { Mission(120, 300), Mission(200, 240), Mission(400, 180) } } });
-            Obj("Achievements").Add<AchivementsControll>(a => a.achivements = new[] {
-                new AchivementsControll.Achivements { key = "shotall", title = "Trigger happy", count = 50 },
-                new AchivementsControll.Achivements { key = "accuracy", title = "Sharpshooter", count = 10 } });
             var inApp = w.inApp.Add<BHInAppStoreManager>();
 
             // The store: weapons on the weapon panel, maps and level icons on the level panel.
@@ -200,7 +197,7 @@ namespace Example
 
             // The achievements list: one entry for each achievement, with its prize.
             var list = UI("AchievementList", canvas);
-            foreach (var (key, count, value, i) in new[] { ("shotall", 50f, 100, 0), ("accuracy", 10f, 200, 1) })
+            foreach (var (key, count, value, i) in AchievementList.Select((x, i) => (x.key, x.count, x.prize, i)))
             {
                 var entry = UI("Achievement" + i, list.transform);
                 var getPrize = Btn("Prize" + i, entry.transform);

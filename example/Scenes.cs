@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using static Example.Build;
@@ -29,9 +30,21 @@ namespace Example
             });
         }
 
+        // The achievements, as the menu and the hunt both hold them (the first instance lives on across scenes),
+        // with the prize the menu's list pays for each.
+        static readonly (string key, string title, string description, float count, int prize)[] AchievementList =
+        {
+            ("shotall", "Shooter", "Fire 100 shots", 100, 100), ("accuracy", "Sniper", "Hit 5 shots in a row", 5, 200),
+            ("danger", "Cold blood", "Kill 3 animals while no predator is on you", 3, 150), ("Boar", "Boar hunter", "Kill a boar", 1, 100),
+        };
+
+        static void Achievements() => Obj("Achievements").Add<AchivementsControll>(a => a.achivements = AchievementList.Select(x =>
+            new AchivementsControll.Achivements { key = x.key, title = x.title, description = x.description, count = x.count }).ToArray());
+
         static void MainMenu()
         {
             LevelCatalogue();
+            Achievements();
             Obj("Main Camera", null, new Vector3(0, 1, -10)).Add<Camera>().gameObject.tag = "MainCamera";
             Obj("EventSystem").Add<UnityEngine.EventSystems.EventSystem>();
             var canvas = UI("Canvas");
@@ -58,6 +71,7 @@ namespace Example
         static void Hunt()
         {
             LevelCatalogue();
+            Achievements();
             HuntPlayer();
             HuntAnimals();
             HuntWorld();

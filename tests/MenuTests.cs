@@ -118,8 +118,8 @@ namespace Tests
             using var game = new Game(prefs: "{\"Money\": 10, \"shotall\": 15, \"accuracy\": 10}");
             var list = game.Do("show AchievementList");
             Assert.Contains("Prize0  image none  button (not interactable)", list);
-            Assert.Contains("ProgressBar0  image none fill 0.3", list);
-            Assert.Contains("Progress0  text \"30%\"", list);
+            Assert.Contains("ProgressBar0  image none fill 0.15", list);
+            Assert.Contains("Progress0  text \"15%\"", list);
             Assert.Contains("Prize1  image none  button\n", list);
             Assert.Contains("PrizeValue1  text \"200G\"", list);
             Assert.Contains("Progress1  text \"Done\"", list);
