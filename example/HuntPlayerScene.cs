@@ -35,7 +35,7 @@ namespace Example
             });
             UI("ZoomButton", hud.transform).Add<BHZoomButton>(z =>
             {
-                z.enable = new BHZoomButton.Scope { enableScope = new[] { true, false } };
+                z.enable = new BHZoomButton.Scope { enableScope = new[] { true, false, true, false, false } };
                 z.active = Sprite("zoom_on");
                 z.inActive = Sprite("zoom_off");
                 z.zoomButton = Img("ZoomIcon", z.transform, z.inActive);
@@ -43,7 +43,7 @@ namespace Example
             UI("ZoomSlider", hud.transform).Add<BHZoomSlider>(z =>
             {
                 z.Slider = Img("SliderMark", z.transform).transform;
-                z.count = new[] { 3, 1 };
+                z.count = new[] { 3, 1, 3, 1, 1 };
                 z.zoomButton = new Button[3];
                 for (int i = 0; i < 3; i++)
                 {
@@ -53,7 +53,7 @@ namespace Example
             });
             UI("ReloadButton", hud.transform).Add<BHShowReloadedButton>(r =>
             {
-                r.enable = new BHShowReloadedButton.Scope { enableScope = new[] { true, false } };
+                r.enable = new BHShowReloadedButton.Scope { enableScope = new[] { true, false, true, false, false } };
                 r.reloadedButton = Btn("Reload", r.transform).gameObject;
             });
             // Shown while the arms are up: a target within autoshot range under the crosshair.
@@ -65,7 +65,8 @@ namespace Example
             var panel = UI("InventoryPanel", ui.transform).Inactive();
             ui.inventoryPanel = panel;
             var inventory = ui.gameObject.Add<Inventory>();
-            inventory.weapons = new[] { rifleItem, carbineItem };
+            inventory.weapons = new[] { rifleItem, carbineItem, NewItem(TypeItem.Weapon, "SniperRifle", 1, "Scoped rifle for long shots"),
+                NewItem(TypeItem.Weapon, "Shotgun", 1, "Double-barrelled shotgun"), NewItem(TypeItem.Weapon, "Crossbow", 1, "A silent crossbow") };
             inventory.cells = new Cell[4];
             for (int i = 0; i < 4; i++) inventory.cells[i] = NewCell<Cell>("Cell" + (i + 1), panel.transform, TypeItem.Ammo);
             inventory.cells[0].ItemSlot = rifleRounds;
@@ -138,7 +139,28 @@ namespace Example
             carbine.AutoshotDistance = 50;
             carbine.AutoShotDistanceZoom = 80;
             carbine.ammo.Damage = 60;
-            hands.guns = new Weapon[] { rifle, carbine };
+
+            // The menu's other guns: a second scoped bolt-action and two loaded round by round.
+            var sniper = NewGun("SniperRifle", guns, rifleRounds, 4, new[] { 20, 10, 5 },
+                Anim("idle", 1, true), Anim("shot", 0.5f), Anim("bolt", 1), Anim("reload", 2.5f), Anim("none", 1, true));
+            sniper.bolt = sniper.scope = true;
+            sniper.AutoshotDistance = 40;
+            sniper.AutoShotDistanceZoom = 250;
+            sniper.ammo.Damage = 150;
+            sniper.effect.shell = Prefab("Shell");
+            sniper.effect.shell.Add<Rigidbody>();
+            sniper.effect.shellTransform = Obj("ShellPoint", sniper.transform).transform;
+            foreach (var (name, damage) in new[] { ("Shotgun", 80), ("Crossbow", 120) })
+            {
+                var gun = NewGun(name, guns, carbineRounds, name == "Shotgun" ? 2 : 1, new[] { 50 },
+                    Anim("idle", 1, true), Anim("shot", 0.4f), Anim("reload", 0.5f), Anim("reload_one", 0.6f, true, (0.5f, "OnLoopAnimation")),
+                    Anim("reload_bolt", 0.5f), Anim("none", 1, true));
+                gun.chargeNumberCartridges = true;
+                gun.AutoshotDistance = 20;
+                gun.AutoShotDistanceZoom = 30;
+                gun.ammo.Damage = damage;
+            }
+            hands.guns = guns.GetComponentsInChildren<WeaponController>(true);
         }
 
         static GameObject Prefab(string name) => Engine.MakeAsset(Obj(name));
