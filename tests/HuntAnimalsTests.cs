@@ -147,6 +147,9 @@ namespace Tests
             taiga.Do("key Mouse0\nwait 0.5");
             Assert.Contains("\"1\": \"unlock\"", taiga.Prefs);
             Assert.Contains("\"Money\": 185", taiga.Prefs);
+            var maps = taiga.Do("scene MainMenu\nshow Maps");                  // the store's MissionCompleted shows it
+            Assert.Contains("Complete1", maps);
+            Assert.DoesNotContain("Complete0", maps);
         }
 
         [Fact]
@@ -163,6 +166,9 @@ namespace Tests
             Assert.DoesNotContain("steam", game.Do("key Mouse0\nwait 0.5"));
             Assert.Contains("\"danger\": 2.0", game.Prefs);
             Assert.Contains("\"Boar\": 1.0", game.Prefs);
+            var list = game.Do("scene MainMenu\nshow AchievementList");        // the menu's list shows the same progress
+            Assert.Contains("Progress2  text \"66.7%\"", list);
+            Assert.Contains("Progress3  text \"Done\"", list);
         }
 
         [Fact]
@@ -183,6 +189,7 @@ namespace Tests
             Assert.Contains("\"Deer\": \"taken\"", game.Prefs);
             Assert.DoesNotContain("Deer  pos", game.Do("wait 1.5\nshow"));   // the carcass is gone
             Assert.Equal(start, Where(game, "Player"));                      // and the view is back
+            Assert.Contains("TrophyName0  text \"RED DEER\"", game.Do("scene MainMenu\nshow TrophyRoom")); // its head in the trophy room
 
             using var full = Hunt();
             full.Do("scene Forest");                                          // the level again: the old camera hears no more

@@ -9,6 +9,22 @@ namespace Tests
         static Game Hunt(string prefs = null) => new Game("Forest", prefs);
 
         [Fact]
+        public void PlayInTheMenuReachesTheChosenLocationsHuntThroughTheLoadingScreen()
+        {
+            using var game = new Game();
+            game.Do("click Locations\nhold Mouse0\naxis Mouse X -10\nwait 0.5\naxis Mouse X 0\nrelease Mouse0\nwait 1.5");
+            var loading = game.Do("click PlayButton\nwait 1\nshow");
+            Assert.Contains("scene Loading", loading);
+            Assert.Contains("NextButtonText  text \"Press Enter to start the game\"", loading);
+            Assert.Matches("LoadingLabel  text \"Loading\\.*\"", loading);
+            Assert.Contains("scene Taiga", game.Do("key Return\nshow Player"));
+
+            using var map = new Game(prefs: "{\"map_forest\": \"unlock\"}");   // an owned map's play
+            Assert.Contains("scene Loading", map.Do("click ForestMap\nshow LoadingInfo"));
+            Assert.Contains("scene Forest", map.Do("key Return\nshow Player"));
+        }
+
+        [Fact]
         public void DeathTurnsThePlayerOffHidesTheHudAndEndsInTheLossPanel()
         {
             using var game = Hunt("{\"Rifle_ammo\": 5}");
