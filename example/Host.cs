@@ -114,7 +114,7 @@ namespace Example
             var dot = target.LastIndexOf('.');
             string typeName = target.Substring(0, dot), method = target.Substring(dot + 1);
             var words = arg?.Split(' ') ?? new string[0];
-            var component = go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == typeName)
+            UnityEngine.Object component = typeName == "GameObject" ? go : go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == typeName)
                 ?? throw new Exception(go.name + " has no " + typeName);
             var m = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1))

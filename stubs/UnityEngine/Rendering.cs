@@ -142,7 +142,8 @@ namespace UnityEngine
 
         public void SetFloat(string name, float value) => m_Params[name] = value;
         public float GetFloat(string name) => m_Params.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetBool(string name, bool value) => m_Params[name] = value;
+        // A state named like a bool is entered when the bool is set true (an Any State transition on it).
+        public void SetBool(string name, bool value) { m_Params[name] = value; if (value) Play(name); }
         public bool GetBool(string name) => m_Params.TryGetValue(name, out var v) && v is bool b && b;
         public void SetInteger(string name, int value) => m_Params[name] = value;
         public int GetInteger(string name) => m_Params.TryGetValue(name, out var v) && v is int i ? i : 0;
