@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.Audio;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -101,6 +102,7 @@ namespace Example
                 (t.openDoor = new UnityEvent()).AddListener(() => car.Play("open"));
                 (t.closeDoor = new UnityEvent()).AddListener(() => car.Play("close"));
             });
+            Dog(car.transform, hud);
 
             // Small parts: the turning clouds, the frame counter, the OS X label, and the guns' effects removed after their time (hit chips drifting apart).
             var clouds = Obj("Clouds", null, new Vector3(0, 200, 0)).Add<RotationTransform>();
@@ -116,6 +118,34 @@ namespace Example
                 hit.Add<Cleanup>(c => c.TimeBeforeCleanup = 3);
                 hit.Add<BHFraction>(f => f.fraction = new[] { Obj("Chip1", hit.transform).transform, Obj("Chip2", hit.transform).transform, Obj("Chip3", hit.transform).transform });
             }
+        }
+
+        // The dog: it follows the player's DogPoint a step behind, searches under its marker, holds animals at bay and
+        // goes back to the car; the HUD's dog button shows whether it searches.
+        static void Dog(Transform car, Transform hud)
+        {
+            var go = Obj("Dog", null, new Vector3(1, 0, -3));
+            var agent = go.Add<NavMeshAgent>(a => a.speed = 5);
+            var anim = go.Add<Animator>(a => a.runtimeAnimatorController = Controller(Anim("Normal", 1, true), Anim("Search", 0.5f, true), Anim("Attack", 1, true)));
+            go.Add<bl_Hud>(h => { h.HudInfo.m_Icon = Texture("dog_marker"); h.HudInfo.m_Hide = true; });
+            var dog = go.Add<BHDogControll>(d =>
+            {
+                d.agent = agent;
+                d.anim = anim;
+                d.offset = new Vector3(0, 0, -1);
+                d.normalSpeed = 5;
+                d.searchSpeed = 7;
+                d.waitDistance = 1;
+                d.attackDistance = 0.36f;
+                d.carTransform = car;
+            });
+            Img("DogButton", hud).gameObject.Add<BHDogInterfaceControll>(i =>
+            {
+                i.DC = dog;
+                i.dogImage = i.GetComponent<Image>();
+                i.ActiveButton = Sprite("dog_active");
+                i.InactiveButton = Sprite("dog_inactive");
+            });
         }
 
         static void LevelButtons(BHTemplateUI ui, Transform parent)
