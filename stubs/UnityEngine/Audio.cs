@@ -40,7 +40,6 @@ namespace UnityEngine
         }
         public void Stop() { m_Playing = false; m_Paused = false; time = 0f; }
         public void Pause() { if (m_Playing) m_Paused = true; }
-        public void UnPause() { m_Paused = false; }
         public void PlayOneShot(AudioClip c) => PlayOneShot(c, 1f);
         public void PlayOneShot(AudioClip c, float volumeScale)
         {
@@ -68,8 +67,5 @@ namespace UnityEngine.Audio
         public bool GetFloat(string name, out float value) => m_Values.TryGetValue(name, out value);
     }
 
-    public class AudioMixerGroup : Object
-    {
-        public AudioMixer audioMixer;
-    }
+    public class AudioMixerGroup : Object { }
 }

@@ -12,15 +12,11 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float s_Time, s_Unscaled, s_Delta, s_UnscaledDelta, s_TimeScale = 1f;
+        static float s_Time, s_Delta, s_UnscaledDelta, s_TimeScale = 1f;
         internal static bool s_InFixed;
-        internal static float s_TimeSinceLevelLoad;
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; private set; }
         public static float time => s_Time;
-        public static float unscaledTime => s_Unscaled;
-        public static float realtimeSinceStartup => s_Unscaled;
-        public static float timeSinceLevelLoad => s_TimeSinceLevelLoad;
         public static float deltaTime => s_InFixed ? fixedDeltaTime : s_Delta;
         public static float unscaledDeltaTime => s_UnscaledDelta;
         public static float timeScale { get => s_TimeScale; set => s_TimeScale = Math.Max(0f, value); }
@@ -29,10 +25,8 @@ namespace UnityEngine
         {
             frameCount++;
             s_UnscaledDelta = frame;
-            s_Unscaled += frame;
             s_Delta = frame * s_TimeScale;
             s_Time += s_Delta;
-            s_TimeSinceLevelLoad += s_Delta;
         }
     }
 
@@ -84,10 +78,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
         public static bool anyKeyDown => s_Down.Count > 0;
-        public static bool anyKey => s_Held.Count > 0;
         public static float GetAxis(string name) => s_Axes.TryGetValue(name, out var v) ? v : 0f;
         public static float GetAxisRaw(string name) => GetAxis(name);
     }
@@ -101,7 +92,6 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) => Log(message);
         public static void LogError(object message) => Log(message);
         public static void LogError(object message, Object context) => Log(message);
-        public static void LogException(Exception e) => Engine.Report(e, null, "");
         public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f, bool depthTest = true) { }
     }
@@ -114,7 +104,6 @@ namespace UnityEngine
         public static bool isMobilePlatform => false;
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string loadedLevelName => Engine.SceneName;
-        public static int targetFrameRate = -1;
         public static void Quit() => Engine.QuitRequested = true;
     }
 
@@ -143,13 +132,11 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int s_Level = 2;
         public static int masterTextureLimit, vSyncCount, antiAliasing;
         public static ShadowQuality shadows;
         public static ShadowResolution shadowResolution;
-        public static int GetQualityLevel() => s_Level;
-        public static void SetQualityLevel(int index) => s_Level = index;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) => s_Level = index;
+        // The quality levels' own presets belong to the renderer, which this stand-in has none of.
+        public static void SetQualityLevel(int index) { }
     }
 
     public static class RenderSettings
@@ -202,7 +189,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Set(key, value);
         public static bool HasKey(string key) => Data[key] != null;
         public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-        public static void DeleteAll() { Data.RemoveAll(); Save(); }
     }
 
     // Writes public and [SerializeField] fields, as the engine's serializer does, through Newtonsoft.Json.
@@ -237,7 +223,6 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint) =>
             JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, s_Settings);
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, s_Settings);
-        public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, s_Settings);
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
@@ -264,15 +249,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
-        public static Scene GetActiveScene() => new Scene { name = Engine.SceneName };
     }
 }
 

@@ -53,7 +53,6 @@ namespace UnityEngine
         {
             foreach (var go in s_Objects.Where(g => g.transform.m_Parent == null && !g.m_KeepOnLoad).ToList()) DestroyNow(go);
             SceneName = name;
-            Time.s_TimeSinceLevelLoad = 0f;
             RenderSettings.fog = false; // each scene brings its own render settings
             RenderSettings.fogDensity = 0f;
             s_Loading = true;

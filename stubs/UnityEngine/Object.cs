@@ -14,7 +14,6 @@ namespace UnityEngine
         readonly int m_Id = s_NextId++;
 
         public virtual string name { get => m_Name; set => m_Name = value; }
-        public int GetInstanceID() => m_Id;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.m_Destroyed;
         public static implicit operator bool(Object o) => !IsNull(o);
@@ -243,7 +242,6 @@ namespace UnityEngine
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
         public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object

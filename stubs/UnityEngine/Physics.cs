@@ -134,7 +134,6 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0f ? (pos - start) / Time.deltaTime : Vector3.zero;
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
-        public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
     }
 
     public class Rigidbody : Component
@@ -142,7 +141,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool isKinematic;
-        public bool useGravity = true;
         public float mass = 1f;
         public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
         public void AddForce(Vector3 force, ForceMode mode)
@@ -163,8 +161,6 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static readonly HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
 
         static IEnumerable<Collider> Colliders() => Engine.AllComponents<Collider>().Where(c => c.enabled);

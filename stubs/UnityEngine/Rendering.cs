@@ -8,7 +8,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         public float depth;
 
@@ -23,7 +22,6 @@ namespace UnityEngine
             var local = new Vector3((v.x * 2f - 1f) * TanHalf * Aspect, (v.y * 2f - 1f) * TanHalf, 1f);
             return new Ray(transform.position, transform.rotation * local);
         }
-        public Ray ScreenPointToRay(Vector3 p) => ViewportPointToRay(new Vector3(p.x / Screen.width, p.y / Screen.height, 0));
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -145,10 +143,7 @@ namespace UnityEngine
         // A state named like a bool is entered when the bool is set true (an Any State transition on it).
         public void SetBool(string name, bool value) { m_Params[name] = value; if (value) Play(name); }
         public bool GetBool(string name) => m_Params.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => m_Params[name] = value;
-        public int GetInteger(string name) => m_Params.TryGetValue(name, out var v) && v is int i ? i : 0;
         public void SetTrigger(string name) => m_Params[name] = true;
-        public void ResetTrigger(string name) => m_Params.Remove(name);
         // The parameters set so far.
         public AnimatorControllerParameter[] parameters => m_Params.Select(p => new AnimatorControllerParameter { name = p.Key,
             type = p.Value is float ? AnimatorControllerParameterType.Float : p.Value is int ? AnimatorControllerParameterType.Int : AnimatorControllerParameterType.Bool }).ToArray();
@@ -180,8 +175,6 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour, IFrameUpdate
     {
         public float speed = 3.5f;
-        public float angularSpeed = 120f;
-        public float acceleration = 8f;
         public float stoppingDistance;
         public bool updateRotation = true;
         public bool isStopped;
@@ -189,7 +182,6 @@ namespace UnityEngine.AI
         Vector3 m_Destination;
 
         public Vector3 destination { get => m_Destination; set => SetDestination(value); }
-        public bool hasPath => m_HasPath;
         public bool SetDestination(Vector3 target)
         {
             if (!isActiveAndEnabled) { Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh."); return false; }
@@ -197,13 +189,11 @@ namespace UnityEngine.AI
             m_HasPath = true;
             return true;
         }
-        public void ResetPath() => m_HasPath = false;
         public float remainingDistance => m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f;
         public Vector3 steeringTarget => m_HasPath ? m_Destination : transform.position;
         public Vector3 desiredVelocity =>
             m_HasPath && !isStopped && remainingDistance > Math.Max(stoppingDistance, 1E-3f) ? (m_Destination - transform.position).normalized * speed : Vector3.zero;
         public Vector3 velocity { get; private set; }
-        public void Warp(Vector3 position) => transform.position = position;
 
         void IFrameUpdate.FrameUpdate()
         {

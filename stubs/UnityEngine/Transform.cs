@@ -61,7 +61,6 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0f ? 0f : a / b;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         public Transform parent { get => m_Parent; set => SetParent(value, true); }
         public void SetParent(Transform p) => SetParent(p, true);
@@ -90,7 +89,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount => m_Children.Count;
         public Transform GetChild(int index) => m_Children[index];
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
         public Transform Find(string path)
         {
             Transform t = this;
@@ -132,8 +130,6 @@ namespace UnityEngine
     // Anchors are taken at the parent's centre, so anchoredPosition is the local x and y.
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin;
         public Vector2 offsetMax;

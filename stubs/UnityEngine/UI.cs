@@ -47,7 +47,6 @@ namespace UnityEngine
         float m_Alpha = 1f;
         public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
@@ -88,7 +87,6 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject => EventSystem.current?.currentSelectedGameObject;
     }
     public class PointerEventData : BaseEventData
     {
@@ -120,7 +118,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public class Text : Graphic
@@ -135,7 +132,6 @@ namespace UnityEngine.UI
         float m_Fill = 1f;
         public Sprite sprite;
         public Type type;
-        public bool preserveAspect;
         public float fillAmount { get => m_Fill; set => m_Fill = Mathf.Clamp01(value); }
     }
 
@@ -195,7 +191,6 @@ namespace UnityEngine.UI
             }
         }
         public void AddOptions(List<string> texts) => options.AddRange(texts.Select(t => new OptionData(t)));
-        public void ClearOptions() { options.Clear(); m_Value = 0; }
     }
 
     // The pointer drags the scroll rect it last went down on: while mouse button 0 is held, the content
