@@ -15,7 +15,7 @@ namespace Example
     public class Host
     {
         readonly TextWriter output;
-        bool quit;
+        bool quit, ended;
 
         public Host(TextWriter output)
         {
@@ -35,6 +35,15 @@ namespace Example
         {
             string line;
             while (!quit && !Engine.QuitRequested && (line = input.ReadLine()) != null) Execute(line);
+            End();
+        }
+
+        // The program ends (quit, end of input or Application.Quit): its objects are destroyed once.
+        void End()
+        {
+            if (ended) return;
+            ended = true;
+            Engine.Shutdown();
         }
 
         // Carries out one command and returns what it printed.
@@ -66,7 +75,7 @@ namespace Example
             string verb = parts[0], arg = parts.Length > 1 ? parts[1] : null;
             switch (verb)
             {
-                case "quit": quit = true; break;
+                case "quit": quit = true; End(); break;
                 case "wait": Frames((int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 60)); break;
                 case "key": Input.SetKey(Key(arg), true); Frames(1); Input.SetKey(Key(arg), false); Frames(1); break;
                 case "hold": Input.SetKey(Key(arg), true); Frames(1); break;

@@ -50,8 +50,10 @@ namespace Tests
             Assert.Contains("anim reload", last);
             Assert.Contains("\"5 / 7\"", last);
             Assert.Contains("anim idle", game.Do("wait 2\nshow Rifle"));
-            Assert.Contains("AmmoText  text \"4 / 12\"", game.Do("key Mouse0\nwait 1.5\nscene Forest\nshow AmmoText"));
+            game.Do("key Mouse0\nwait 1.5\nquit");
             Assert.Contains("\"Rifle_ammo\": 4", game.Prefs);
+            using var again = game.Restart("Forest");
+            Assert.Contains("AmmoText  text \"4 / 12\"", again.Do("show AmmoText"));
         }
 
         [Fact]

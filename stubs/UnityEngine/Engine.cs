@@ -61,6 +61,12 @@ namespace UnityEngine
             foreach (var go in s_Objects.ToList()) RefreshObject(go);
         }
 
+        // The program ends: every object is destroyed, as the player does on quitting.
+        public static void Shutdown()
+        {
+            foreach (var go in s_Objects.Where(g => g.transform.m_Parent == null).ToList()) DestroyNow(go);
+        }
+
         // Runs one frame of 1/60 s: Start, FixedUpdate and physics, Update, Invoke, coroutines, animation, audio, LateUpdate, destruction, OnGUI, scene change.
         public static void Step()
         {
