@@ -132,15 +132,21 @@ namespace Example
                 speedRotBulletToFly = 720, minimumDistanceOfDefeat = 10, maximumDistanceOfDefeat = 300 } };
             rifle.Bullet = flight;
 
-            var carbine = NewGun("Carbine", guns, carbineRounds, 6, new[] { 40 },
-                Anim("idle", 1, true), Anim("shot", 0.3f), Anim("reload", 0.5f), Anim("reload_one", 0.5f, true, (0.4f, "OnLoopAnimation")),
-                Anim("reload_bolt", 0.6f), Anim("none", 1, true));
-            carbine.chargeNumberCartridges = true;
-            carbine.AutoshotDistance = 50;
-            carbine.AutoShotDistanceZoom = 80;
-            carbine.ammo.Damage = 60;
+            // Guns loaded round by round: reload_one loops, its event counting a round, then reload_bolt.
+            WeaponController RoundByRound(string name, Item rounds, int magazine, int fov, float auto, float autoZoom, float damage)
+            {
+                var gun = NewGun(name, guns, rounds, magazine, new[] { fov },
+                    Anim("idle", 1, true), Anim("shot", 0.3f), Anim("reload", 0.5f), Anim("reload_one", 0.5f, true, (0.4f, "OnLoopAnimation")),
+                    Anim("reload_bolt", 0.6f), Anim("none", 1, true));
+                gun.chargeNumberCartridges = true;
+                gun.AutoshotDistance = auto;
+                gun.AutoShotDistanceZoom = autoZoom;
+                gun.ammo.Damage = damage;
+                return gun;
+            }
+            RoundByRound("Carbine", carbineRounds, 6, 40, 50, 80, 60);
 
-            // The menu's other guns: a second scoped bolt-action and two loaded round by round.
+            // The menu's other guns: a second scoped bolt-action, and two more loaded round by round.
             var sniper = NewGun("SniperRifle", guns, rifleRounds, 4, new[] { 20, 10, 5 },
                 Anim("idle", 1, true), Anim("shot", 0.5f), Anim("bolt", 1), Anim("reload", 2.5f), Anim("none", 1, true));
             sniper.bolt = sniper.scope = true;
@@ -150,16 +156,8 @@ namespace Example
             sniper.effect.shell = Prefab("Shell");
             sniper.effect.shell.Add<Rigidbody>();
             sniper.effect.shellTransform = Obj("ShellPoint", sniper.transform).transform;
-            foreach (var (name, damage) in new[] { ("Shotgun", 80), ("Crossbow", 120) })
-            {
-                var gun = NewGun(name, guns, carbineRounds, name == "Shotgun" ? 2 : 1, new[] { 50 },
-                    Anim("idle", 1, true), Anim("shot", 0.4f), Anim("reload", 0.5f), Anim("reload_one", 0.6f, true, (0.5f, "OnLoopAnimation")),
-                    Anim("reload_bolt", 0.5f), Anim("none", 1, true));
-                gun.chargeNumberCartridges = true;
-                gun.AutoshotDistance = 20;
-                gun.AutoShotDistanceZoom = 30;
-                gun.ammo.Damage = damage;
-            }
+            RoundByRound("Shotgun", carbineRounds, 2, 50, 20, 30, 80);
+            RoundByRound("Crossbow", carbineRounds, 1, 50, 20, 30, 120);
             hands.guns = guns.GetComponentsInChildren<WeaponController>(true);
         }
 
