@@ -102,12 +102,11 @@ public class BHStoreManager : MonoBehaviour
 
     void Awake()
     {
-        // A duplicate store that arrives with a scene load removes itself, so only the first
-        // instance survives across scenes.
+        // The store that arrives with a scene load replaces the one kept from an earlier scene, so
+        // the store of the menu now shown acts and there is one store at a time.
         if (instance)
         {
-            Destroy(gameObject);
-            return;
+            Destroy(instance.gameObject);
         }
         instance = this;
         DontDestroyOnLoad(gameObject);

@@ -18,6 +18,8 @@ namespace Tests
             Assert.Contains("NextButtonText  text \"Press Enter to start the game\"", loading);
             Assert.Matches("LoadingLabel  text \"Loading\\.*\"", loading);
             Assert.Contains("scene Taiga", game.Do("key Return\nshow Player"));
+            game.Do("key Escape\nclick MenuButton\nwait 1");                  // the menu reached again from the hunt plays
+            Assert.Contains("scene Loading", game.Do("click PlayButton\nshow LoadingInfo"));
 
             using var map = new Game(prefs: "{\"map_forest\": \"unlock\"}");   // an owned map's play
             Assert.Contains("scene Loading", map.Do("click ForestMap\nshow LoadingInfo"));
