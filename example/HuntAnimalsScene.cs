@@ -12,9 +12,9 @@ namespace Example
         // Layer of the animals' shot-alarm triggers: the rifles' own ray skips it, the alarm's ray sees it.
         const int AlarmLayer = 8;
 
-        // The hunt's animals: one of each species on the meadow to the player's right, the waypoints they roam,
-        // the point grid, scoring with its rewards and pop-ups, the danger indicator and the backpack (the camera
-        // that walks the player to a carcass is the world part's CameraAnimationFor).
+        // The hunt's animals: one of each species on the meadow to the player's right, and a second deer (the Forest
+        // level wants two), the waypoints they roam, the point grid, scoring with its rewards and pop-ups, the danger indicator
+        // and the backpack (the camera that walks the player to a carcass is the world part's CameraAnimationFor).
         static partial void HuntAnimals()
         {
             foreach (WeaponController gun in Object.FindObjectOfType<GunHanddle>().guns) gun.layerMask = ~(1 << AlarmLayer);
@@ -65,9 +65,10 @@ namespace Example
             });
             // Species, place, height, length, health, walk and run speeds, sight, and for predators reach² and strike.
             Animal<BHDeer>("Deer", new Vector3(10, 0, 27), 1.3f, 1.6f, 150, 1.5f, 7, 1, bag, "Deer");
+            Animal<BHDeer>("Deer", new Vector3(20, 0, 74), 1.3f, 1.6f, 150, 1.5f, 7, 1, bag, "Deer").name = "Deer2";
             Animal<BHBoar>("Boar", new Vector3(5.3f, 0, 5.3f), 0.9f, 1.4f, 200, 1.5f, 6, 0.5f, bag);
             Animal<BHFox>("Fox", new Vector3(40, 0, 12), 0.6f, 1, 60, 2, 8, 0.5f, bag);
-            Predator(Animal<BHWolf>("Wolf", new Vector3(30, 0, 43), 0.9f, 1.4f, 150, 2, 6, 2.25f, bag), 6.25f, 10);
+            Predator(Animal<BHWolf>("Wolf", new Vector3(30, 0, 43), 0.9f, 1.4f, 150, 2, 6, 2.25f, bag, "Wolf"), 6.25f, 10);
             Predator(Animal<BHBear>("Bear", new Vector3(50, 0, 27), 1.3f, 2, 400, 1.5f, 5, 2.25f, bag, "Bear"), 9, 20);
             Predator(Animal<BHLynx>("Lynx", new Vector3(60, 0, 5), 0.7f, 1.1f, 120, 2, 7, 1.5f, bag), 4, 10);
         }

@@ -99,9 +99,9 @@ namespace Example
             });
             carousel.Inactive();
 
-            // Locations: the carousel the hunt is started from, and the map strip with its arrows.
+            // Locations: the carousel the hunt is started from, a stop for each level, and the map strip with its arrows.
             var locations = UI("Locations", w.level.transform);
-            var stops = Scroll(locations, "LocationContent", "Location", 6, 1400);
+            var stops = Scroll(locations, "LocationContent", "Location", LevelList.Length, 1400);
             locations.Add<BHScrollControll>(s => { s.Content = (RectTransform)stops[0]; s.panel_1 = stops[1]; s.panel_2 = stops[2]; s.panel_3 = stops[3];
                 s.panel_4 = stops[4]; s.panel_5 = stops[5]; s.panel_6 = stops[6]; });
             menu.gameObject.Add<NMenu>(n => n.locations = locations.GetComponent<BHScrollControll>());

@@ -13,21 +13,22 @@ namespace Example
             Engine.RegisterScene("MainMenu", MainMenu);
             Engine.RegisterScene("Loading", Loading);
             // Every level's map is the hunt scene.
-            foreach (var map in new[] { "Forest", "Taiga" }) Engine.RegisterScene(map, Hunt);
+            foreach (var level in LevelList) Engine.RegisterScene(level.map, Hunt);
         }
+
+        // The levels, one for each stop of the menu's location carousel: the animal and how many of it win the level.
+        static readonly (string name, string map, string animal, int size)[] LevelList =
+        {
+            ("Deer hunt", "Forest", "Deer", 2), ("Wolf hunt", "Taiga", "Wolf", 1), ("Boar hunt", "Oakwood", "Boar", 1),
+            ("Fox hunt", "Meadow", "Fox", 1), ("Bear hunt", "Mountains", "Bear", 1), ("Lynx hunt", "Highlands", "Lynx", 1),
+        };
 
         // The level catalogue; each level's map names a hunt scene.
         static Levels LevelCatalogue()
         {
-            return Obj("Levels").Add<Levels>(l => l.level = new[]
-            {
-                new Levels.Level { Name = "Deer hunt", map = "Forest", TimeLevel = 300,
-                    infoAnimals = new Levels.InfoAnimals { Name = "Deer", size = 2, icon = Sprite("deer_icon"), ChooseIcon = Sprite("deer_choose") },
-                    additionalAnimals = new Levels.AdditionalAnimals() },
-                new Levels.Level { Name = "Wolf hunt", map = "Taiga", TimeLevel = 300,
-                    infoAnimals = new Levels.InfoAnimals { Name = "Wolf", size = 1, icon = Sprite("wolf_icon"), ChooseIcon = Sprite("wolf_choose") },
-                    additionalAnimals = new Levels.AdditionalAnimals() },
-            });
+            return Obj("Levels").Add<Levels>(l => l.level = LevelList.Select(x => new Levels.Level { Name = x.name, map = x.map, TimeLevel = 300,
+                infoAnimals = new Levels.InfoAnimals { Name = x.animal, size = x.size, icon = Sprite(x.animal.ToLower() + "_icon"),
+                    ChooseIcon = Sprite(x.animal.ToLower() + "_choose") }, additionalAnimals = new Levels.AdditionalAnimals() }).ToArray());
         }
 
         // The achievements, as the menu and the hunt both hold them (the first instance lives on across scenes),

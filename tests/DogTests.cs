@@ -59,7 +59,7 @@ namespace Tests
         public void WithNoAnimalsLeftTheDogKeySendsTheDogToTheCar()
         {
             using var game = Hunt();
-            foreach (var animal in new[] { "Deer", "Boar", "Fox", "Wolf", "Bear", "Lynx" })
+            foreach (var animal in new[] { "Deer", "Deer2", "Boar", "Fox", "Wolf", "Bear", "Lynx" })
                 game.Do("call " + animal + " GameObject.SetActive false");
             var car = game.Do("key Q\nwait 2\nshow Dog\nshow DogButton");
             Assert.Contains("Dog  pos (8, 0, -1)", car); // a step behind the car

@@ -141,11 +141,17 @@ namespace Tests
             Assert.Contains("text \"+10!\"", popups);
             Assert.Contains("\"Money\": 75", game.Prefs);  // deer 50 and headshot 25
             Assert.DoesNotContain("unlock", game.Prefs);    // one deer of the two the Forest level wants
+            game.Do("wait 9");                               // the second deer, alarmed by the shot, settles at a waypoint
+            Aim(game, "Deer2/HeadHit");
+            game.Do("key Mouse0\nwait 0.5");
+            Assert.Contains("\"0\": \"unlock\"", game.Prefs);
+            Assert.Contains("Complete0", game.Do("scene MainMenu\nshow Maps"));
 
             using var taiga = Hunt("Taiga", "{\"Rifle_ammo\": 5, \"Money\": 100}");
             Aim(taiga, "Wolf/HeadHit");
             taiga.Do("key Mouse0\nwait 0.5");
             Assert.Contains("\"1\": \"unlock\"", taiga.Prefs);
+            Assert.Contains("hud shown icon wolf_trophy", taiga.Do("show Wolf/Marker"));
             Assert.Contains("\"Money\": 185", taiga.Prefs);
             var maps = taiga.Do("scene MainMenu\nshow Maps");                  // the store's MissionCompleted shows it
             Assert.Contains("Complete1", maps);

@@ -18,8 +18,10 @@ namespace Tests
             Assert.Contains("NextButtonText  text \"Press Enter to start the game\"", loading);
             Assert.Matches("LoadingLabel  text \"Loading\\.*\"", loading);
             Assert.Contains("scene Taiga", game.Do("key Return\nshow Player"));
-            game.Do("key Escape\nclick MenuButton\nwait 1");                  // the menu reached again from the hunt plays
+            game.Do("key Escape\nclick MenuButton\nwait 1");                  // the menu reached again from the hunt plays,
+            game.Do("click Locations\nhold Mouse0\naxis Mouse X -50\nwait 0.5\naxis Mouse X 0\nrelease Mouse0\nwait 1.5");
             Assert.Contains("scene Loading", game.Do("click PlayButton\nshow LoadingInfo"));
+            Assert.Contains("scene Highlands", game.Do("key Return\nshow Player")); // and the last stop starts the last level
 
             using var map = new Game(prefs: "{\"map_forest\": \"unlock\"}");   // an owned map's play
             Assert.Contains("scene Loading", map.Do("click ForestMap\nshow LoadingInfo"));
