@@ -473,6 +473,7 @@ public class GraphicSettings : MonoBehaviour
     void SetTextureQuality(int value)
     {
         texturesQualityDrop.value = value;
+        PlayerPrefsHelper.SetInt("TextureQuality", value);
         // masterTextureLimit 0 is full size; each step halves textures.
         QualitySettings.masterTextureLimit = value;
     }
@@ -493,6 +494,7 @@ public class GraphicSettings : MonoBehaviour
     {
         vSyncCountText.AddComponent<LocalizeUIText>();
         vSyncCountDropdown.value = value;
+        PlayerPrefsHelper.SetInt("VSyncCount", value);
         QualitySettings.vSyncCount = value;
     }
 
@@ -512,6 +514,7 @@ public class GraphicSettings : MonoBehaviour
     {
         antiAliasingText.AddComponent<LocalizeUIText>();
         antiAliasingDropdown.value = value;
+        PlayerPrefsHelper.SetInt("AntiAliasing", value);
         QualitySettings.antiAliasing = value;
     }
 
@@ -530,6 +533,7 @@ public class GraphicSettings : MonoBehaviour
     void SetViewDistance(int value)
     {
         viewDistance.value = value;
+        PlayerPrefsHelper.SetInt("ViewDistance", value);
         // Slider steps are hundreds of units, e.g. 3 gives a far clip plane of 300.
         distance = value * 100;
         mainCam.farClipPlane = distance;
@@ -540,12 +544,18 @@ public class GraphicSettings : MonoBehaviour
         distance = (int)viewDistance.value * 100;
         mainCam.farClipPlane = distance;
         PlayerPrefsHelper.SetInt("ViewDistance", (int)viewDistance.value);
+        if (!auto)
+        {
+            ChangeQuality(6);
+            qualityDrop.value = 6;
+        }
     }
 
     void SetShadows(int value)
     {
         shadowsText.AddComponent<LocalizeUIText>();
         shadowsDropdown.value = value;
+        PlayerPrefsHelper.SetInt("Shadows", value);
         QualitySettings.shadows = (ShadowQuality)value;
     }
 
@@ -565,6 +575,7 @@ public class GraphicSettings : MonoBehaviour
     {
         shadowsResolutionText.AddComponent<LocalizeUIText>();
         shadowsResolutionDropdown.value = value;
+        PlayerPrefsHelper.SetInt("ShadowsResolution", value);
         QualitySettings.shadowResolution = (ShadowResolution)value;
     }
 

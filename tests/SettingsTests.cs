@@ -11,6 +11,10 @@ namespace Tests
             var shown = game.Do("set Quality 5\nshow");
             Assert.Contains("camera fov 60 far 500  post MenuProfile ao dof blur", shown);
             Assert.Contains("Shadows  value 2 \"All\"", shown);
+            // The view distance switches to Custom too, keeping the preset's vsync (shown since the start).
+            shown = game.Do("set ViewDistance 6\nshow GraphicSettings");
+            Assert.Contains("Quality  value 6 \"Custom\"", shown);
+            Assert.Contains("VSync  value 1 \"Every frame\"", shown);
             // A manual change switches to Custom and the dropdown keeps the value chosen.
             shown = game.Do("set Shadows 1\nshow GraphicSettings");
             Assert.Contains("Quality  value 6 \"Custom\"", shown);
@@ -23,6 +27,7 @@ namespace Tests
             Assert.Contains("Quality  value 6 \"Custom\"", shown);
             Assert.Contains("Shadows  value 1 \"Hard\"", shown);
             Assert.Contains("AntiAliasing  value 3 \"8x\"", shown);
+            Assert.Contains("VSync  value 1 \"Every frame\"", shown);
             Assert.Contains("Resolution  value 0 \"1280 x 720 60Hz\"", shown);
             Assert.Contains("Sensitivity  value 3", shown);
             Assert.Contains("InvertMouseOn", shown);
