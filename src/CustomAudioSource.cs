@@ -33,6 +33,7 @@ public class CustomAudioSource : MonoBehaviour
         if (source)
         {
             preferredVolume = source.volume;
+            HandleSoundVolumeChanged();
 
             if (ForceSpartialBlend)
             {

@@ -22,6 +22,10 @@ public class CustomMusicSource : MonoBehaviour {
 
     void Start() {
         SetSource();
+        // The fade-in ends at the music setting's volume.
+        if (MusicPlayer.Instance) {
+            HandleMusicVolumeChanged();
+        }
         SetStartFade();
 
         UserSettings.MusicChanged += HandleMusicChanged;

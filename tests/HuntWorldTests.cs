@@ -98,6 +98,13 @@ namespace Tests
             Assert.DoesNotContain("playing stream", end);
             Assert.Contains("PitchSound 0", end);
 
+            // The level starts at the saved volumes: sounds at their own volume times the sound's, the theme fading in to the music's.
+            using var half = Hunt("{\"SoundVolume\": 0.5, \"MusicVolume\": 0.5}");
+            Assert.Matches("sound (birds_1|birds_2|woodpecker) volume 0.3", half.StartOutput);
+            var started = half.Do("wait 2.1\nshow");
+            Assert.Contains("sound stream volume 0.4", started);
+            Assert.Contains("Theme  pos (0, 0, 0)  playing hunt_theme volume 0.5\n", started.Replace("\r", ""));
+
             using var slow = Hunt("{\"Rifle_ammo\": 5, \"IsSlowMotion\": 1}");
             Assert.Matches(@"timeScale (0\.\d+) .*\n(.*\n)*Sound .* PitchWeapon \1 PitchForest \1", slow.Do("key Mouse0\nwait 0.3\nshow").Replace("\r", ""));
         }
