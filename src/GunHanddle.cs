@@ -29,6 +29,7 @@ public class GunHanddle : MonoBehaviour
             WeaponController rifle = CurrentGun as WeaponController;
             if (rifle)
             {
+                WeaponController.Instance = rifle;
                 BHAmmoControll.Instance.SetImageAmmo(rifle.ammo.ammoPack);
                 rifle.ChangeClipSize();
             }

@@ -137,7 +137,7 @@ public class WeaponController : Weapon
     
     void Awake()
     {
-        // The last instance to wake wins; only one rifle is expected to be awake at a time.
+        // The last instance to wake wins, until GunHanddle.SetWeapon puts another gun in hand.
         Instance = this;
     }
 

@@ -225,6 +225,7 @@ namespace Tests
         public void PauseSettingsReachTheRifleAndThePlayersLook()
         {
             using var game = Hunt("{\"Rifle_ammo\": 5, \"IsSlowMotion\": 0}");
+            game.Do("key I\nclick ChestCell3\nkey I\nkey Alpha1"); // the carbine, woken last, taken and put back: the rifle is the one in hand
             game.Do("key Escape\nclick SlowMotion\nset Sensitivity 3\nclick InvertMouse\nkey Escape");
             var look = game.Do("axis Mouse X 1\naxis Mouse Y 1\nwait 0.1\naxis Mouse X 0\naxis Mouse Y 0\nshow Player");
             Assert.Contains("Player  pos (0, 1, 0)  rot (0, 30, 0)", look); // 3 x the rifle's 2 a frame
