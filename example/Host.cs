@@ -114,7 +114,7 @@ namespace Example
             float v = float.Parse(value, CultureInfo.InvariantCulture);
             if (go.GetComponent<Slider>() is Slider s) s.value = v;
             else if (go.GetComponent<Dropdown>() is Dropdown d) d.value = (int)v;
-            else if (go.GetComponent<UISlider>() is UISlider u) { u.value = v; u.onChange.Invoke(); }
+            else if (go.GetComponent<UISlider>() is UISlider u) u.value = v;
             else throw new Exception(go.name + " has no slider or dropdown");
         }
 

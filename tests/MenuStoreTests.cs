@@ -105,7 +105,7 @@ namespace Tests
         {
             using (var quiet = new Game(prefs: "{\"Money\": 500, \"SoundVolume\": 0.5}"))
                 Assert.Contains("sound reload_sniper volume 0.5", quiet.Do("click Weapon1"));
-            using var off = new Game(prefs: "{\"Money\": 500, \"SoundEnabled\": 0}");
+            using var off = new Game(prefs: "{\"Money\": 500, \"SoundEnabled\": 0, \"SoundVolume\": 0}"); // sound off as the game saves it
             Assert.DoesNotContain("sound", off.Do("click Weapon1"));
         }
     }

@@ -39,11 +39,15 @@ namespace Tests
         [Fact]
         public void SoundPanelSlidersSwitchChannelsAndMuteButtonsRestore()
         {
-            using var game = new Game();
+            // The menu's sound bar, which hears the sound switched on, starts at the same volume.
+            using var game = new Game(prefs: "{\"SoundVolume\": 0.6}");
             var shown = game.Do("set SoundSlider 0.6\nset MusicSlider 0\nshow SoundPanel");
             Assert.Contains("SoundSlider  value 0.6\n  SoundOn", shown);
             Assert.Contains("MusicSlider  value 0\n  MusicOff", shown);
             Assert.Contains("\"MusicEnabled\": 0", game.Prefs);
+            // The mute button restores the slider's value, which switches the channel back on.
+            Assert.Contains("MusicSlider  value 1\n  MusicOn", game.Do("click MusicOff\nshow SoundPanel"));
+            Assert.Contains("\"MusicEnabled\": 1", game.Prefs);
             shown = game.Do("set MusicSlider 0.5\nclick SoundOn\nshow SoundPanel");
             Assert.Contains("SoundSlider  value 0\n  SoundOff", shown);
             Assert.Contains("MusicSlider  value 0.5\n  MusicOn", shown);

@@ -19,12 +19,22 @@ public class UIRoot : MonoBehaviour
     public int manualHeight = 720;
 }
 
-// A user's drag fires onChange; setting value from code does not.
+// Any change of value, from a user's drag or from code, fires onChange.
 public class UISlider : MonoBehaviour
 {
     float mValue;
     public UnityEvent onChange = new UnityEvent();
-    public float value { get => mValue; set => mValue = Mathf.Clamp01(value); }
+    public float value
+    {
+        get => mValue;
+        set
+        {
+            float v = Mathf.Clamp01(value);
+            if (v == mValue) return;
+            mValue = v;
+            onChange.Invoke();
+        }
+    }
     public void ForceUpdate() { }
 }
 
