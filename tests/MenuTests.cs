@@ -110,6 +110,9 @@ namespace Tests
             Assert.Contains("BonusButtonText  text \"00:59:5", paid);
             Assert.DoesNotContain("BonusPanel", paid);
             Assert.Contains("Coins  text \"60\"", paid);
+            // A date to come is read as written, so the bonus waits for it.
+            using var later = new Game(prefs: "{\"DateBonusNew\": \"2099-01-01T00:00:00\"}");
+            Assert.Contains("BonusButton  image none  button (not interactable)", later.Do("show FreeBonus"));
         }
 
         [Fact]

@@ -168,7 +168,7 @@ namespace UnityEngine
                     if (File.Exists(FilePath))
                     {
                         var text = File.ReadAllText(FilePath);
-                        if (text.Trim() != "") s_Data = JObject.Parse(text);
+                        if (text.Trim() != "") s_Data = JsonConvert.DeserializeObject<JObject>(text, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
                     }
                 }
                 return s_Data;
