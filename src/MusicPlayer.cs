@@ -35,7 +35,5 @@ public class MusicPlayer : MonoBehaviour
         track.transform.SetParent(transform);
         CustomMusicSource source = track.AddComponent<CustomMusicSource>();
         source.Clip = tracks[current];
-        // The fade-in ends at the music setting's volume.
-        source.MaxVolume = UserSettings.MusicVolume * Volume;
     }
 }
