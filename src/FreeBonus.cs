@@ -32,9 +32,8 @@ public class FreeBonus : MonoBehaviour
         prizeButton.GetComponentInChildren<Text>().color = new Color32(141, 141, 141, 255);
         currTime = System.DateTime.Now;
         var deltaTime = newBonusTime.Subtract(currTime);
-        // Only the hours, minutes and seconds parts are checked, so a remaining time of one day or
-        // more shows as ready, and 1 day 2 h shows as "02:00:00".
-        if (deltaTime.Hours <= 0 && deltaTime.Minutes <= 0 && deltaTime.Seconds <= 0)
+        // Whole days count too: a remaining time of 1 day 2 h waits and shows as "26:00:00".
+        if (deltaTime.Days <= 0 && deltaTime.Hours <= 0 && deltaTime.Minutes <= 0 && deltaTime.Seconds <= 0)
         {
             bonusPanel.SetActive(true);
             TimerText.text = Localizator.GetString("Get a prize");
@@ -47,8 +46,8 @@ public class FreeBonus : MonoBehaviour
         }
         else
         {
-            TimerText.text = string.Format("{0}:{1}:{2}", deltaTime.Hours.ToString("00"), deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
-            ButtonTimerText.text = string.Format("{0}:{1}:{2}", deltaTime.Hours.ToString("00"), deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
+            TimerText.text = string.Format("{0}:{1}:{2}", ((int)deltaTime.TotalHours).ToString("00"), deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
+            ButtonTimerText.text = string.Format("{0}:{1}:{2}", ((int)deltaTime.TotalHours).ToString("00"), deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
             prizeButton.interactable = false;
             prizeButton.GetComponentInChildren<Text>().color = new Color32(141, 141, 141, 255);
         }
@@ -60,8 +59,8 @@ public class FreeBonus : MonoBehaviour
     {
         currTime = System.DateTime.Now;
         var deltaTime = newBonusTime.Subtract(currTime);
-        // Same per-component test as Start: whole days left over are ignored.
-        if (deltaTime.Hours <= 0 && deltaTime.Minutes <= 0 && deltaTime.Seconds <= 0)
+        // Same test as Start, whole days included.
+        if (deltaTime.Days <= 0 && deltaTime.Hours <= 0 && deltaTime.Minutes <= 0 && deltaTime.Seconds <= 0)
         {
             TimerText.text = Localizator.GetString("Get a prize");
             ButtonTimerText.text = Localizator.GetString("Get a prize");
@@ -70,8 +69,8 @@ public class FreeBonus : MonoBehaviour
         }
         else
         {
-            TimerText.text = string.Format("{0}:{1}:{2}", deltaTime.Hours.ToString("00"), deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
-            ButtonTimerText.text = string.Format("{0}:{1}:{2}", deltaTime.Hours.ToString("00"), deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
+            TimerText.text = string.Format("{0}:{1}:{2}", ((int)deltaTime.TotalHours).ToString("00"), deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
+            ButtonTimerText.text = string.Format("{0}:{1}:{2}", ((int)deltaTime.TotalHours).ToString("00"), deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
             prizeButton.interactable = false;
             prizeButton.GetComponentInChildren<Text>().color = new Color32(141, 141, 141, 255);
         }

@@ -113,6 +113,8 @@ namespace Tests
             // A date to come is read as written, so the bonus waits for it.
             using var later = new Game(prefs: "{\"DateBonusNew\": \"2099-01-01T00:00:00\"}");
             Assert.Contains("BonusButton  image none  button (not interactable)", later.Do("show FreeBonus"));
+            using var dayOff = new Game(prefs: "{\"DateBonusNew\": \"" + System.DateTime.Now.AddMinutes(1470).ToString("s") + "\"}");
+            Assert.Contains("BonusButtonText  text \"24:29:5", dayOff.Do("show FreeBonus"));
         }
 
         [Fact]
