@@ -62,14 +62,19 @@ public class BHWeaponSelectionPanel : MonoBehaviour
     }
     void Update()
     {
-        // ShowButton runs every frame, so any start or buy button switched on elsewhere is hidden
-        // again on the next frame.
+        // ShowButton runs every frame, so the buttons follow the gun the carousel settles on.
         ShowButton();
     }
     void ShowButton()
     {
         DisableAllButton();
-        buyButton.SetActive(false);
+        // A gun owned offers the start buttons; one not owned offers the buy button.
+        bool bought = BHGameSetting.GetBuyWeaponst(weaponSelect[BHGameSetting.Gun].keyPlefsGun) == weaponSelect[BHGameSetting.Gun].keyBuyGun;
+        for (int i = 0; i < startButton.Length; i++)
+        {
+            startButton[i].SetActive(bought);
+        }
+        buyButton.SetActive(!bought);
     }
     void DisableAllButton()
     {

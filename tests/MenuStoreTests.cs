@@ -79,12 +79,14 @@ namespace Tests
         public void WeaponCarouselSnapsAndSavesTheGunWithAClick()
         {
             using var game = new Game();
-            Assert.DoesNotContain("Shop", game.Do("click CarouselButton\nshow WeaponPanel"));
+            var open = game.Do("click CarouselButton\nshow WeaponPanel");
+            Assert.DoesNotContain("Shop", open);
+            Assert.Contains("CarouselStart", open);
             var snapped = game.Do("click Carousel\nhold Mouse0\naxis Mouse X -15\nwait 0.5\naxis Mouse X 0\nrelease Mouse0\nwait 1\nshow Carousel");
             Assert.Contains("sound click volume 1", snapped);
             Assert.Contains("WeaponContent  pos (600, 0, 0)", snapped);
             Assert.Contains("Slot2  scale (1, 1, 0)  alpha 1", snapped);
-            Assert.DoesNotContain("CarouselBuy", snapped);
+            Assert.Contains("CarouselBuy", snapped); // the carbine is not owned yet
             Assert.Contains("\"Gun\": 1", game.Prefs);
             Assert.Contains("GunTitle  text \"Carbine\"", game.Do("click CloseCarousel\nshow GunTitle"));
         }
