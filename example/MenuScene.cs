@@ -49,11 +49,13 @@ namespace Example
             for (int i = 0; i < 2; i++)
             {
                 var icon = Img("AnimalIcon" + i, maps);
+                ((RectTransform)icon.transform).anchoredPosition = new Vector2(200 * i - 100, -150);
                 icon.gameObject.Add<Button>();
                 store.animal.animalSprite.Add(icon);
                 store.animal.complete.Add(UI("Complete" + i, icon.transform));
                 store.animal.infoLabel.Add(Label("MapInfo" + i, store.map[i].button.transform, "Open"));
             }
+            store.animal.LevelSelectionSprite = UI("LevelSelection", maps).transform;
             store.InAppButtonMap = Btn("InAppMap", maps, inApp.ShowNoConnect).gameObject.Inactive();
             store.InAppButtonWeapons = Btn("InAppWeapon", w.weapon.transform, inApp.ShowNoConnect).gameObject.Inactive();
             menu.templateButtons.playButton.GetComponent<Button>().onClick.AddListener(store.PlayLevel);

@@ -219,6 +219,9 @@ public class BHStoreManager : MonoBehaviour
         {
             animal.animalSprite[i].sprite = level.level[i].infoAnimals.icon;
         }
+        // The chosen icon shows its chosen look and the selection frame moves to it in Update.
+        animal.animalSprite[index].sprite = level.level[index].infoAnimals.ChooseIcon;
+        animal.levelSelektionTransform = animal.animalSprite[index].transform;
     }
     void WeaponSelection(int index)
     {

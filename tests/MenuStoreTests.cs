@@ -36,9 +36,12 @@ namespace Tests
         {
             using var game = new Game(prefs: "{\"Money\": 450, \"1\": \"unlock\"}");
             var maps = game.Do("show Maps");
-            Assert.Contains("AnimalIcon0  image deer_icon", maps);
-            Assert.Contains("AnimalIcon1  image wolf_icon  button\n    Complete1", maps);
+            Assert.Contains("AnimalIcon0  pos (-100, -150, 0)  image deer_icon", maps);
+            Assert.Contains("AnimalIcon1  pos (100, -150, 0)  image wolf_icon  button\n    Complete1", maps);
             Assert.DoesNotContain("Complete0", maps);
+            var chosen = game.Do("click AnimalIcon1\nwait 0.5\nshow Maps");
+            Assert.Contains("AnimalIcon1  pos (100, -150, 0)  image wolf_choose", chosen);
+            Assert.Contains("LevelSelection  pos (100, -150, 0)", chosen);
             Assert.Contains("sound reload_sniper volume 1", game.Do("click TaigaMap"));
             var bought = game.Do("wait 0.2\nshow TaigaMap\nshow Coins");
             Assert.Contains("MapInfo1  text \"Open\"\n", bought);
