@@ -211,7 +211,8 @@ namespace Example
                 getPrize.onClick.AddListener(entry.GetComponent<AchivementsUnlock>().GetPrize);
             }
 
-            // The NGUI root whose widgets make room for a banner at the bottom.
+            // The NGUI root whose widgets make room for a banner at the bottom of the menu, which fills the canvas.
+            ((RectTransform)menu.transform).sizeDelta = new Vector2(1280, 720);
             var root = Obj("UIRoot");
             UIWidget Widget(string name) => Obj(name, root.transform).Add<UIWidget>();
             root.Add<BannerSetup>(b => { b.uiRoot = root.Add<UIRoot>(); b.menuWidget = Widget("MenuWidget"); b.userWidget = Widget("UserWidget");

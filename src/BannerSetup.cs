@@ -41,8 +41,8 @@ public class BannerSetup : MonoBehaviour {
         for (int i = 0; i < rt.Length; i++)
         {
             rt[i].localScale = new Vector3(1, scale, 1);
-            rt[i].offsetMin = new Vector2(rt[i].offsetMax.x, min);
-            rt[i].offsetMax = new Vector2(rt[i].offsetMin.x, max);
+            rt[i].offsetMin = new Vector2(rt[i].offsetMin.x, min);
+            rt[i].offsetMax = new Vector2(rt[i].offsetMax.x, max);
         }
     }
 
@@ -59,8 +59,8 @@ public class BannerSetup : MonoBehaviour {
         for (int i = 0; i < rt.Length; i++)
         {
             rt[i].localScale = new Vector3(1, 1, 1);
-            rt[i].offsetMin = new Vector2(rt[i].offsetMax.x, 0);
-            rt[i].offsetMax = new Vector2(rt[i].offsetMin.x, 0);
+            rt[i].offsetMin = new Vector2(rt[i].offsetMin.x, 0);
+            rt[i].offsetMax = new Vector2(rt[i].offsetMax.x, 0);
         }
     }
 

@@ -70,14 +70,16 @@ namespace Tests
             Assert.Contains("Hint  text \"\"", open);
             Assert.Contains("InfoBox  alpha 0.7", game.Do("click InfoBack\nwait 0.03\nshow InfoBox"));
             Assert.Contains("error: no active object InfoBox", game.Do("wait 0.5\nshow InfoBox"));
-            var banner = game.Do("call UIRoot BannerSetup.SetBanner true\nshow UIRoot\nshow Menu");
+            var banner = game.Do("call UIRoot BannerSetup.SetBanner true\nshow UIRoot\nshow Menu\ncall Menu RectTransform.get_sizeDelta");
             Assert.Contains("MenuWidget  pos (0, 0, 0)  anchors bottom 115 top 0", banner);
             Assert.Contains("BannerWidget  pos (0, 0, 0)  anchors bottom 0 top 115", banner);
             Assert.Contains("Menu  scale (1, 0.85, 1)", banner);
-            var back = game.Do("call UIRoot BannerSetup.SetBanner false\nshow UIRoot\nshow Menu");
+            Assert.Contains("returned (1280.0, -115.0)", banner); // the width is kept
+            var back = game.Do("call UIRoot BannerSetup.SetBanner false\nshow UIRoot\nshow Menu\ncall Menu RectTransform.get_sizeDelta");
             Assert.Contains("MenuWidget  pos (0, 0, 0)  anchors bottom 0 top 0", back);
             Assert.DoesNotContain("BannerWidget", back);
             Assert.Contains("Menu\n", back);
+            Assert.Contains("returned (1280.0, 0.0)", back);
             Assert.Contains("scene Loading timeScale 1", game.Do("click PlayButton\nshow"));
         }
 
