@@ -23,8 +23,9 @@ public class HeadInfo : MonoBehaviour
 			{
 				this.infoCanvasGroup.alpha = Mathf.MoveTowards(this.infoCanvasGroup.alpha, 1f, 0.1f);
 			}
-			// Any key closes the open panel; returning skips the fade-out for this frame.
-			if (Input.anyKeyDown)
+			// Any key but the mouse button that clicks closes the open panel (a click on the button
+			// closes it itself); returning skips the fade-out for this frame.
+			if (Input.anyKeyDown && !Input.GetMouseButton(0))
 			{
 				this.OnInfoButton_Click();
 				return;

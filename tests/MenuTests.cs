@@ -95,6 +95,7 @@ namespace Tests
             Assert.Contains("Accuracy  text \"66\"", room);
             Assert.Contains("HeadInfoBox0  alpha 1", game.Do("click HeadInfo0\nwait 0.3\nshow HeadInfoBox0"));
             Assert.Contains("HeadInfoBox0  alpha 0", game.Do("key Space\nwait 0.3\nshow HeadInfoBox0"));
+            Assert.Contains("HeadInfoBox0  alpha 0", game.Do("click HeadInfo0\nwait 0.3\nhold Mouse0\nclick HeadInfo0\nrelease Mouse0\nwait 0.3\nshow HeadInfoBox0"));
             var snapped = game.Do("click TrophyRoom\n" + Drag + "show HeadContent");
             Assert.Contains("sound click volume 1", snapped);
             Assert.Contains("HeadSlot2  alpha 0.99", snapped);
