@@ -128,7 +128,7 @@ namespace Example
                 p.infoPanel = infoBox.Add<CanvasGroup>(g => g.alpha = 0f);
                 p.cap = Img("InfoCap", infoBox.transform);
                 p.capTitle = Label("InfoTitle", infoBox.transform, "Mission");
-                p.hintText = Label("Hint", infoBox.transform);
+                p.hintText = Label("Hint", infoBox.transform, "Hunt down the animals before time runs out");
                 p.backButton = new[] { Btn("InfoBack", infoBox.transform), Btn("InfoClose", infoBox.transform) };
             });
             infoBox.Inactive();

@@ -81,7 +81,9 @@ public class BHInfoPanel : MonoBehaviour
     {
         if (hintText)
         {
-            // hint is never assigned here, so the lookup uses its default value.
+            // The label's own text is the hint's key, kept before the first lookup replaces it.
+            if (hint == null)
+                hint = hintText.text;
             hintText.text = Localizator.GetString(hint);
         }
     }

@@ -67,7 +67,7 @@ namespace Tests
             Assert.Contains("InfoBox  alpha 0.4", game.Do("click MissionInfo0\nwait 0.05\nshow InfoBox"));
             var open = game.Do("wait 0.5\nshow InfoBox");
             Assert.Contains("InfoBox  alpha 1", open);
-            Assert.Contains("Hint  text \"\"", open);
+            Assert.Contains("Hint  text \"Hunt down the animals", open); // the label's text is its key
             Assert.Contains("InfoBox  alpha 0.7", game.Do("click InfoBack\nwait 0.03\nshow InfoBox"));
             Assert.Contains("error: no active object InfoBox", game.Do("wait 0.5\nshow InfoBox"));
             var banner = game.Do("call UIRoot BannerSetup.SetBanner true\nshow UIRoot\nshow Menu\ncall Menu RectTransform.get_sizeDelta");
