@@ -22,8 +22,7 @@ public class BHInfoPanel : MonoBehaviour
 
     private void Awake()
     {
-        // Subscribed to a static event with no matching removal, so the handler stays registered
-        // after this object is destroyed.
+        // Subscribed to a static event; OnDestroy removes the handler.
         BHGameSetting.ThisChanged += UpdateInfo;
 
         for (int i = 0; i < backButton.Length; i++)
@@ -70,6 +69,11 @@ public class BHInfoPanel : MonoBehaviour
         }
 
         Cap();
+    }
+
+    private void OnDestroy()
+    {
+        BHGameSetting.ThisChanged -= UpdateInfo;
     }
 
     void UpdateInfo()
