@@ -93,7 +93,7 @@ public class BHStoreManager : MonoBehaviour
     {
         BHGameSetting.MoneyChanged += gameCurrency.MoneyLabels;
 
-        // This handler is added on every enable but never removed in OnDisable.
+        // This handler is added on every enable and removed in OnDisable.
         if (type == Type.Free)
         {
             BHGameSetting.GunChanged += BuyInAddButton;
@@ -355,5 +355,6 @@ public class BHStoreManager : MonoBehaviour
     void OnDisable()
     {
         BHGameSetting.MoneyChanged -= gameCurrency.MoneyLabels;
+        BHGameSetting.GunChanged -= BuyInAddButton;
     }
 }
