@@ -127,6 +127,7 @@ public class UITemplateMenu : MonoBehaviour
         DisableAllControls();
         templateButtons.settingButton.SetActive(true);
         templateButtons.playButton.SetActive(true);
+        templateWidgets.logo.SetActive(true);
         // The in-app button appears only in the free assembly; paid builds never show it.
         if (assemblyType == AssemblyType.free)
         {
