@@ -49,11 +49,13 @@ namespace Example
             for (int i = 0; i < 2; i++)
             {
                 var icon = Img("AnimalIcon" + i, maps);
+                ((RectTransform)icon.transform).anchoredPosition = new Vector2(200 * i - 100, -150);
                 icon.gameObject.Add<Button>();
                 store.animal.animalSprite.Add(icon);
                 store.animal.complete.Add(UI("Complete" + i, icon.transform));
                 store.animal.infoLabel.Add(Label("MapInfo" + i, store.map[i].button.transform, "Open"));
             }
+            store.animal.LevelSelectionSprite = UI("LevelSelection", maps).transform;
             store.InAppButtonMap = Btn("InAppMap", maps, inApp.ShowNoConnect).gameObject.Inactive();
             store.InAppButtonWeapons = Btn("InAppWeapon", w.weapon.transform, inApp.ShowNoConnect).gameObject.Inactive();
             menu.templateButtons.playButton.GetComponent<Button>().onClick.AddListener(store.PlayLevel);
@@ -126,7 +128,7 @@ namespace Example
                 p.infoPanel = infoBox.Add<CanvasGroup>(g => g.alpha = 0f);
                 p.cap = Img("InfoCap", infoBox.transform);
                 p.capTitle = Label("InfoTitle", infoBox.transform, "Mission");
-                p.hintText = Label("Hint", infoBox.transform);
+                p.hintText = Label("Hint", infoBox.transform, "Hunt down the animals before time runs out");
                 p.backButton = new[] { Btn("InfoBack", infoBox.transform), Btn("InfoClose", infoBox.transform) };
             });
             infoBox.Inactive();
@@ -209,7 +211,8 @@ namespace Example
                 getPrize.onClick.AddListener(entry.GetComponent<AchivementsUnlock>().GetPrize);
             }
 
-            // The NGUI root whose widgets make room for a banner at the bottom.
+            // The NGUI root whose widgets make room for a banner at the bottom of the menu, which fills the canvas.
+            ((RectTransform)menu.transform).sizeDelta = new Vector2(1280, 720);
             var root = Obj("UIRoot");
             UIWidget Widget(string name) => Obj(name, root.transform).Add<UIWidget>();
             root.Add<BannerSetup>(b => { b.uiRoot = root.Add<UIRoot>(); b.menuWidget = Widget("MenuWidget"); b.userWidget = Widget("UserWidget");

@@ -22,8 +22,7 @@ public class BHInfoPanel : MonoBehaviour
 
     private void Awake()
     {
-        // Subscribed to a static event with no matching removal, so the handler stays registered
-        // after this object is destroyed.
+        // Subscribed to a static event; OnDestroy removes the handler.
         BHGameSetting.ThisChanged += UpdateInfo;
 
         for (int i = 0; i < backButton.Length; i++)
@@ -72,6 +71,11 @@ public class BHInfoPanel : MonoBehaviour
         Cap();
     }
 
+    private void OnDestroy()
+    {
+        BHGameSetting.ThisChanged -= UpdateInfo;
+    }
+
     void UpdateInfo()
     {
         Hint();
@@ -81,7 +85,9 @@ public class BHInfoPanel : MonoBehaviour
     {
         if (hintText)
         {
-            // hint is never assigned here, so the lookup uses its default value.
+            // The label's own text is the hint's key, kept before the first lookup replaces it.
+            if (hint == null)
+                hint = hintText.text;
             hintText.text = Localizator.GetString(hint);
         }
     }

@@ -93,7 +93,7 @@ public class BHStoreManager : MonoBehaviour
     {
         BHGameSetting.MoneyChanged += gameCurrency.MoneyLabels;
 
-        // This handler is added on every enable but never removed in OnDisable.
+        // This handler is added on every enable and removed in OnDisable.
         if (type == Type.Free)
         {
             BHGameSetting.GunChanged += BuyInAddButton;
@@ -219,6 +219,9 @@ public class BHStoreManager : MonoBehaviour
         {
             animal.animalSprite[i].sprite = level.level[i].infoAnimals.icon;
         }
+        // The chosen icon shows its chosen look and the selection frame moves to it in Update.
+        animal.animalSprite[index].sprite = level.level[index].infoAnimals.ChooseIcon;
+        animal.levelSelektionTransform = animal.animalSprite[index].transform;
     }
     void WeaponSelection(int index)
     {
@@ -352,5 +355,6 @@ public class BHStoreManager : MonoBehaviour
     void OnDisable()
     {
         BHGameSetting.MoneyChanged -= gameCurrency.MoneyLabels;
+        BHGameSetting.GunChanged -= BuyInAddButton;
     }
 }

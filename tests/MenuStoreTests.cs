@@ -36,9 +36,12 @@ namespace Tests
         {
             using var game = new Game(prefs: "{\"Money\": 450, \"1\": \"unlock\"}");
             var maps = game.Do("show Maps");
-            Assert.Contains("AnimalIcon0  image deer_icon", maps);
-            Assert.Contains("AnimalIcon1  image wolf_icon  button\n    Complete1", maps);
+            Assert.Contains("AnimalIcon0  pos (-100, -150, 0)  image deer_icon", maps);
+            Assert.Contains("AnimalIcon1  pos (100, -150, 0)  image wolf_icon  button\n    Complete1", maps);
             Assert.DoesNotContain("Complete0", maps);
+            var chosen = game.Do("click AnimalIcon1\nwait 0.5\nshow Maps");
+            Assert.Contains("AnimalIcon1  pos (100, -150, 0)  image wolf_choose", chosen);
+            Assert.Contains("LevelSelection  pos (100, -150, 0)", chosen);
             Assert.Contains("sound reload_sniper volume 1", game.Do("click TaigaMap"));
             var bought = game.Do("wait 0.2\nshow TaigaMap\nshow Coins");
             Assert.Contains("MapInfo1  text \"Open\"\n", bought);
@@ -79,12 +82,14 @@ namespace Tests
         public void WeaponCarouselSnapsAndSavesTheGunWithAClick()
         {
             using var game = new Game();
-            Assert.DoesNotContain("Shop", game.Do("click CarouselButton\nshow WeaponPanel"));
+            var open = game.Do("click CarouselButton\nshow WeaponPanel");
+            Assert.DoesNotContain("Shop", open);
+            Assert.Contains("CarouselStart", open);
             var snapped = game.Do("click Carousel\nhold Mouse0\naxis Mouse X -15\nwait 0.5\naxis Mouse X 0\nrelease Mouse0\nwait 1\nshow Carousel");
             Assert.Contains("sound click volume 1", snapped);
             Assert.Contains("WeaponContent  pos (600, 0, 0)", snapped);
             Assert.Contains("Slot2  scale (1, 1, 0)  alpha 1", snapped);
-            Assert.DoesNotContain("CarouselBuy", snapped);
+            Assert.Contains("CarouselBuy", snapped); // the carbine is not owned yet
             Assert.Contains("\"Gun\": 1", game.Prefs);
             Assert.Contains("GunTitle  text \"Carbine\"", game.Do("click CloseCarousel\nshow GunTitle"));
         }

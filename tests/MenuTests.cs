@@ -67,17 +67,19 @@ namespace Tests
             Assert.Contains("InfoBox  alpha 0.4", game.Do("click MissionInfo0\nwait 0.05\nshow InfoBox"));
             var open = game.Do("wait 0.5\nshow InfoBox");
             Assert.Contains("InfoBox  alpha 1", open);
-            Assert.Contains("Hint  text \"\"", open);
+            Assert.Contains("Hint  text \"Hunt down the animals", open); // the label's text is its key
             Assert.Contains("InfoBox  alpha 0.7", game.Do("click InfoBack\nwait 0.03\nshow InfoBox"));
             Assert.Contains("error: no active object InfoBox", game.Do("wait 0.5\nshow InfoBox"));
-            var banner = game.Do("call UIRoot BannerSetup.SetBanner true\nshow UIRoot\nshow Menu");
+            var banner = game.Do("call UIRoot BannerSetup.SetBanner true\nshow UIRoot\nshow Menu\ncall Menu RectTransform.get_sizeDelta");
             Assert.Contains("MenuWidget  pos (0, 0, 0)  anchors bottom 115 top 0", banner);
             Assert.Contains("BannerWidget  pos (0, 0, 0)  anchors bottom 0 top 115", banner);
             Assert.Contains("Menu  scale (1, 0.85, 1)", banner);
-            var back = game.Do("call UIRoot BannerSetup.SetBanner false\nshow UIRoot\nshow Menu");
+            Assert.Contains("returned (1280.0, -115.0)", banner); // the width is kept
+            var back = game.Do("call UIRoot BannerSetup.SetBanner false\nshow UIRoot\nshow Menu\ncall Menu RectTransform.get_sizeDelta");
             Assert.Contains("MenuWidget  pos (0, 0, 0)  anchors bottom 0 top 0", back);
             Assert.DoesNotContain("BannerWidget", back);
             Assert.Contains("Menu\n", back);
+            Assert.Contains("returned (1280.0, 0.0)", back);
             Assert.Contains("scene Loading timeScale 1", game.Do("click PlayButton\nshow"));
         }
 
@@ -93,6 +95,7 @@ namespace Tests
             Assert.Contains("Accuracy  text \"66\"", room);
             Assert.Contains("HeadInfoBox0  alpha 1", game.Do("click HeadInfo0\nwait 0.3\nshow HeadInfoBox0"));
             Assert.Contains("HeadInfoBox0  alpha 0", game.Do("key Space\nwait 0.3\nshow HeadInfoBox0"));
+            Assert.Contains("HeadInfoBox0  alpha 0", game.Do("click HeadInfo0\nwait 0.3\nhold Mouse0\nclick HeadInfo0\nrelease Mouse0\nwait 0.3\nshow HeadInfoBox0"));
             var snapped = game.Do("click TrophyRoom\n" + Drag + "show HeadContent");
             Assert.Contains("sound click volume 1", snapped);
             Assert.Contains("HeadSlot2  alpha 0.99", snapped);
@@ -113,6 +116,8 @@ namespace Tests
             // A date to come is read as written, so the bonus waits for it.
             using var later = new Game(prefs: "{\"DateBonusNew\": \"2099-01-01T00:00:00\"}");
             Assert.Contains("BonusButton  image none  button (not interactable)", later.Do("show FreeBonus"));
+            using var dayOff = new Game(prefs: "{\"DateBonusNew\": \"" + System.DateTime.Now.AddMinutes(1470).ToString("s") + "\"}");
+            Assert.Contains("BonusButtonText  text \"24:29:5", dayOff.Do("show FreeBonus"));
         }
 
         [Fact]
