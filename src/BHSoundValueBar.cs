@@ -32,6 +32,11 @@ public class BHSoundValueBar : MonoBehaviour
         UserSettings.SoundChanged += HandleSoundChanged;
     }
 
+    void OnDestroy()
+    {
+        UserSettings.SoundChanged -= HandleSoundChanged;
+    }
+
     /// <summary>
     /// Setting bar.value here fires OnValueChange, which stores the same volume again. Because the
     /// enabled flag already matches, it does not toggle the sound a second time.

@@ -70,6 +70,9 @@ namespace Tests
             Assert.Contains("\"SoundEnabled\": 1", game.Prefs);
             using var again = game.Restart();
             Assert.Contains("SoundBar  value 0.4", again.Do("show SoundBar"));
+            // Once the menu is gone its bar no longer restores the volume the hunt's panel switches on at.
+            again.Do("scene Forest\nkey Escape\nset SoundSlider 0\nset SoundSlider 0.5");
+            Assert.Contains("\"SoundVolume\": 0.5", again.Prefs);
         }
 
         [Fact]
