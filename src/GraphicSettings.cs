@@ -216,10 +216,14 @@ public class GraphicSettings : MonoBehaviour
     /// Only ever appended to, so calling SetResolution twice would duplicate options.
     /// </summary>
     List<string> dropOptions = new List<string>();
+    /// <summary>
+    /// The resolution each dropdown entry stands for, in the same order; a skipped duplicate has none.
+    /// </summary>
+    List<Resolution> dropResolutions = new List<Resolution>();
     Resolution[] resolutions;
     Resolution curResolution;
     /// <summary>
-    /// Index into resolutions, which also has to match the dropdown entry index.
+    /// Index into dropResolutions, which is the dropdown entry index.
     /// </summary>
     int res = 0;
 
@@ -412,6 +416,7 @@ public class GraphicSettings : MonoBehaviour
             // checked before being added.
             if (!(dropOptions.Contains(width.ToString() + " x " + height.ToString() + " " + refreshRate.ToString() + "Hz")))
             {
+                dropResolutions.Add(resolutions[o]);
                 // A refresh rate of 0 gets a label without the Hz part.
                 if (refreshRate == 0)
                 {
@@ -423,28 +428,31 @@ public class GraphicSettings : MonoBehaviour
                 }
 
             }
+            else
+            {
+                // A skipped duplicate's entry, and its match with the current resolution, came earlier.
+                continue;
+            }
 
             // The last listed entry with the current width and height wins, whatever its refresh
             // rate.
             if (curResolution.width == resolutions[o].width && curResolution.height == resolutions[o].height)
             {
-                res = o;
+                res = dropResolutions.Count - 1;
                 PlayerPrefsHelper.SetInt("Resolution", res);
             }
         }
 
         resolutionDrop.AddOptions(dropOptions);
         resolutionDrop.onValueChanged.AddListener(ChangeResolution);
-        // Assumes one dropdown option per resolutions entry; a skipped duplicate would shift the
-        // indices.
         resolutionDrop.value = res;
     }
 
     void ChangeResolution(int num)
     {
         res = num;
-        // Uses the resolutions array by dropdown index, keeping the current fullscreen mode.
-        Screen.SetResolution(resolutions[num].width, resolutions[num].height, Screen.fullScreen);
+        // Uses the resolution the dropdown entry stands for, keeping the current fullscreen mode.
+        Screen.SetResolution(dropResolutions[num].width, dropResolutions[num].height, Screen.fullScreen);
         PlayerPrefsHelper.SetInt("Resolution", num);
     }
 
