@@ -461,10 +461,10 @@ public class GraphicSettings : MonoBehaviour
         qualityText.AddComponent<LocalizeUIText>();
         // Defaults to Medium (2) when nothing is saved.
         int value = PlayerPrefsHelper.GetInt("QualityState", 2);
-        // The preset is applied before the Unity quality level, so the level's own settings then
-        // replace the preset's texture, shadow, AA and vsync values.
-        state = (QualityState)value;
+        // The Unity quality level is set before the preset, as in ChangeQuality, so the preset's (or
+        // Custom's saved) texture, shadow, AA and vsync values replace the level's own.
         QualitySettings.SetQualityLevel(value);
+        state = (QualityState)value;
         qualityDrop.value = value;
         // Listener is added after the value is set so loading does not save the preset again.
         qualityDrop.onValueChanged.AddListener(ChangeQuality);
