@@ -523,7 +523,8 @@ public class GraphicSettings : MonoBehaviour
         antiAliasingText.AddComponent<LocalizeUIText>();
         antiAliasingDropdown.value = value;
         PlayerPrefsHelper.SetInt("AntiAliasing", value);
-        QualitySettings.antiAliasing = value;
+        // Entries Off, 2x, 4x and 8x are 0, 2, 4 and 8 samples.
+        QualitySettings.antiAliasing = value == 0 ? 0 : 1 << value;
     }
 
     void ChangeAntiAliasing(int num)
@@ -535,7 +536,7 @@ public class GraphicSettings : MonoBehaviour
             qualityDrop.value = 6;
         }
         antiAliasingText.AddComponent<LocalizeUIText>();
-        QualitySettings.antiAliasing = num;
+        QualitySettings.antiAliasing = num == 0 ? 0 : 1 << num;
     }
 
     void SetViewDistance(int value)
