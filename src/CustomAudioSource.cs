@@ -66,7 +66,7 @@ public class CustomAudioSource : MonoBehaviour
     }
 
 
-    private void OnDisable()
+    private void OnDestroy()
     {
         Unsubscribe();
     }
