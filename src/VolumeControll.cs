@@ -38,6 +38,11 @@ public class VolumeControll : MonoBehaviour {
 			value.Add (source [i].volume);
 		}
 	}
+
+	void OnDestroy () {
+		UserSettings.SoundVolumeChanged -= SoundVolume;
+		UserSettings.MusicVolumeChanged -= MusicVolume;
+	}
 	
 	void Update () {
         if (NGameMenu.Instance != null) { //if game menu egsist 
