@@ -132,13 +132,13 @@ public class VolumeControll : MonoBehaviour {
 		}
 
 		// This runs last in Update, so these values are what WeaponValue and SoundValue hold at
-		// the end of the frame.
+		// the end of the frame; in action the weapons keep the -40 set above.
 		if (UserSettings.SoundVolume == 0) {
 			Mixer.SetFloat ("SoundValue", -80);
 			Mixer.SetFloat ("WeaponValue", -80);
 		} else {
 			Mixer.SetFloat ("SoundValue", soundVolume);
-			Mixer.SetFloat ("WeaponValue", soundVolume);
+			Mixer.SetFloat ("WeaponValue", BHWeaponEventAggregator.state != BHWeaponEventAggregator.State.action ? soundVolume : -40);
 		}
 	}
 
