@@ -9,7 +9,7 @@ public class RFKeyboardSettings : MonoBehaviour, ISelectHandler, IEventSystemHan
 {
 	/// <summary>
 	/// Subscribes to OnKeyChange and shows the current binding; Init is called again from the reset
-	/// button, so the subscription is added once more each time.
+	/// button, so it drops the subscription before adding it, to hold it once.
 	/// </summary>
 	private void Awake()
 	{
@@ -19,6 +19,7 @@ public class RFKeyboardSettings : MonoBehaviour, ISelectHandler, IEventSystemHan
 	public void Init()
 	{
 		this.BindText = base.GetComponent<Text>();
+		RFKeyboardSettings.OnKeyChange -= this.CleanKey;
 		RFKeyboardSettings.OnKeyChange += this.CleanKey;
 		this.pressedKey = KeyboardSettings.GetKey(this.m_KeyType, KeyboardSettingsType.Default);
 		this.BindText.text = this.pressedKey.ToString();
