@@ -162,8 +162,8 @@ public class BHBear : BHAnimalsLogic {
         // attacking.
         BH_Danger.instance.SetDanger(false, null);
         hips = body.GetComponentsInChildren<Transform>();
-        deadHips = deadbody.GetComponentsInChildren<Transform>();
-        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>();
+        deadHips = deadbody.GetComponentsInChildren<Transform>(true);
+        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>(true);
         // Bones are matched by index, so body and deadbody must have the same child hierarchy in
         // the same order. A dead rig with fewer transforms throws here.
         for (int i = 0; i < hips.Length; i++) {

@@ -109,8 +109,8 @@ public class BHBoar : BHAnimalsLogic {
     public override void OnDeath() {
         base.OnDeath();
         hips = body.GetComponentsInChildren<Transform>();
-        deadHips = deadbody.GetComponentsInChildren<Transform>();
-        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>();
+        deadHips = deadbody.GetComponentsInChildren<Transform>(true);
+        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>(true);
         for (int i = 0; i < hips.Length; i++) {
             deadHips[i].position = hips[i].position;
             deadHips[i].rotation = hips[i].rotation;

@@ -104,8 +104,8 @@ public class BHFox : BHAnimalsLogic {
     public override void OnDeath() {
         base.OnDeath();
         hips = body.GetComponentsInChildren<Transform>();
-        deadHips = deadbody.GetComponentsInChildren<Transform>();
-        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>();
+        deadHips = deadbody.GetComponentsInChildren<Transform>(true);
+        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>(true);
         // The ragdoll pose copy pairs bones by index, so the hierarchies must match.
         for (int i = 0; i < hips.Length; i++) {
             deadHips[i].position = hips[i].position;

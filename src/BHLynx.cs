@@ -156,8 +156,8 @@ public class BHLynx : BHAnimalsLogic {
         // Clears the warning raised while the lynx was attacking.
         BH_Danger.instance.SetDanger(false, null);
         hips = body.GetComponentsInChildren<Transform>();
-        deadHips = deadbody.GetComponentsInChildren<Transform>();
-        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>();
+        deadHips = deadbody.GetComponentsInChildren<Transform>(true);
+        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>(true);
         // Bones are paired by index, so both rigs need the same hierarchy order.
         for (int i = 0; i < hips.Length; i++) {
             deadHips[i].position = hips[i].position;

@@ -211,8 +211,8 @@ public class BHWolf : BHAnimalsLogic
         // Both hierarchies are matched by index, so body and deadbody must have the same transform
         // order and count, and deadbody at least as many transforms.
         hips = body.GetComponentsInChildren<Transform>();
-        deadHips = deadbody.GetComponentsInChildren<Transform>();
-        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>();
+        deadHips = deadbody.GetComponentsInChildren<Transform>(true);
+        deadRigs = deadbody.GetComponentsInChildren<Rigidbody>(true);
         for (int i = 0; i < hips.Length; i++)
         {
             deadHips[i].position = hips[i].position;

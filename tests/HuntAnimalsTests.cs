@@ -56,6 +56,13 @@ namespace Tests
             Assert.Equal(at, Where(game, "Deer", "wait 2"));                   // and the agent is off
             foreach (var pref in new[] { "\"DeathDeer\": 1", "\"AllDeath\": 1", "\"HeadshotDeer\": 1", "\"AllHeadshot\": 1", "\"danger\": 1.0" })
                 Assert.Contains(pref, game.Prefs);
+            foreach (var (scene, animal, wait) in new[] { ("Meadow", "Fox", "wait 12"), ("Taiga", "Wolf", "") }) // their ragdolls too, inactive till the swap
+            {
+                using var other = Hunt(scene);
+                other.Do(wait);
+                Aim(other, animal + "/HeadHit");
+                Assert.Contains("  Ragdoll  pos", other.Do("key Mouse0\nwait 0.6\nshow " + animal));
+            }
         }
 
         [Fact]
