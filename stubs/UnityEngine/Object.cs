@@ -145,7 +145,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
 
-        // The object asked is always searched; below it, only active objects unless includeInactive.
+        // The object asked is always searched; below it, only objects active in the hierarchy unless includeInactive.
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
@@ -157,7 +157,7 @@ namespace UnityEngine
             foreach (var c in t.m_GameObject.m_Components)
                 if (!c.m_Destroyed && c is T tc) list.Add(tc);
             foreach (var child in t.m_Children)
-                if (includeInactive || child.m_GameObject.m_Active) Collect(child, includeInactive, list);
+                if (includeInactive || child.m_GameObject.activeInHierarchy) Collect(child, includeInactive, list);
         }
 
         public T GetComponentInParent<T>()
