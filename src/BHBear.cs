@@ -160,7 +160,8 @@ public class BHBear : BHAnimalsLogic {
         base.OnDeath();
         // The bear clears the danger warning on death, because it raised the warning while
         // attacking.
-        BH_Danger.instance.SetDanger(false, null);
+        if (BH_Danger.instance)
+            BH_Danger.instance.SetDanger(false, null);
         hips = body.GetComponentsInChildren<Transform>();
         deadHips = deadbody.GetComponentsInChildren<Transform>(true);
         deadRigs = deadbody.GetComponentsInChildren<Rigidbody>(true);
