@@ -30,10 +30,16 @@ public class BHTutorialLevelLogic : MonoBehaviour
     public Levels level;
     void Awake()
     {
-        // Subscribing in Awake means rewards sent before Start are still counted. No matching
-        // removal is done.
+        // Subscribing in Awake means rewards sent before Start are still counted; OnDestroy
+        // removes both.
         BHEventAggregator.exp.AddListener(Exp);
         BHEventAggregator.coin.AddListener(Coin);
+    }
+
+    void OnDestroy()
+    {
+        BHEventAggregator.exp.RemoveListener(Exp);
+        BHEventAggregator.coin.RemoveListener(Coin);
     }
 
     void Start()
