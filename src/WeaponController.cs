@@ -649,11 +649,10 @@ public class WeaponController : Weapon
             if (takeInMag> ammo.ClipSize)
             {
                 ammo.ammo +=  ammo.ClipSize;
-                // Here the magazine takes every remaining spare; the loop count is set one below
-                // the loaded total.
-                numberAmmo = ammo.ammo - 1;
+                // Here the magazine takes every remaining spare, one loop for each.
+                numberAmmo = ammo.ClipSize;
                 ammo.ClipSize = 0;
-                Inventory.Instance.GetItem(ammo.ammoItem, takeInMag);
+                Inventory.Instance.GetItem(ammo.ammoItem, numberAmmo);
             }
             else
             {

@@ -90,6 +90,9 @@ namespace Tests
             Assert.Contains("anim reload_bolt", game.Do("wait 0.5\nshow Carbine"));
             Assert.Contains("anim idle", game.Do("wait 0.5\nshow Carbine"));
             Assert.Contains("sound carbine_shot", game.Do("key Mouse0\nwait 0.1"));
+            for (int i = 0; i < 9; i++) game.Do(i == 5 ? "wait 5\nkey Mouse0" : "wait 0.5\nkey Mouse0"); // five, a reload of six, four
+            Assert.Contains("\"2 / 2\"", game.Do("wait 0.5\nshow AmmoText"));
+            Assert.Contains("anim reload_bolt", game.Do("key R\nwait 1.7\nshow Carbine")); // the two spares loaded one by one, not three
         }
 
         [Fact]
