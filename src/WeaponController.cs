@@ -514,9 +514,10 @@ public class WeaponController : Weapon
         }
 
         // The centre-screen hit is cached every frame and reused by the shot coroutine, so shots
-        // land on what was under the crosshair on the last Update.
+        // land on what was under the crosshair on the last Update. A miss leaves hit empty, and
+        // with the arms up the block still runs so that they are lowered below.
         ray = FPSCamera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
-        if (Physics.Raycast(ray, out hit, MaxShotDistance, layerMask))
+        if (Physics.Raycast(ray, out hit, MaxShotDistance, layerMask) || upArms)
         {
             float distance = hit.distance;
             if (hit.collider)

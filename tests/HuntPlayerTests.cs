@@ -116,6 +116,7 @@ namespace Tests
             Assert.Contains("AutoShot", game.Do("key Mouse1\nshow HUD"));   // zoomed range 150
             Assert.DoesNotContain("AutoShot", game.Do("key Mouse1\nshow HUD"));
             Assert.Contains("AutoShot", game.Do("axis Vertical 1\nwait 2.7\naxis Vertical 0\nshow HUD")); // within 30
+            Assert.DoesNotContain("AutoShot", game.Do("axis Mouse Y 1\nwait 0.2\naxis Mouse Y 0\nwait 0.1\nshow HUD")); // up at the empty sky
         }
 
         [Fact]
