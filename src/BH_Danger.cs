@@ -84,6 +84,8 @@ public class BH_Danger : MonoBehaviour
                     if (camera.enabled)
                     {
                         Vector3 point = camera.WorldToScreenPoint(targetPos);
+                        // Taken from the screen's centre, so the arrow points from the crosshair.
+                        point -= new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
                         // Points behind the camera come back mirrored, so they are flipped to keep
                         // the arrow on the correct side.
                         if (point.z < 0)

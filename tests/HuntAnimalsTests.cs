@@ -132,6 +132,7 @@ namespace Tests
             Assert.Matches(@"fill 0\.[2-4]", game.Do("wait 4\nshow DangerBar1"));
             double Turn(string commands) => double.Parse(Regex.Match(game.Do(commands + "\nshow Danger"), @"Danger  rot \(0, 0, ([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
             Assert.True(Math.Abs(Turn("") - Turn("axis Mouse X 1\nwait 0.2\naxis Mouse X 0\nwait 0.5")) > 3); // it turns as the bear moves on screen
+            Assert.InRange(Turn(""), 60, 120);                                  // to the left, where the bear now is
             Assert.Contains("alpha 0", game.Do("wait 5\nshow Danger"));
             var gone = Distance(game, "Bear");
             Assert.True(Distance(game, "Bear", "wait 2") > gone + 5);  // off to a waypoint
