@@ -118,6 +118,7 @@ public class BH_Danger : MonoBehaviour
         {
             Danger = value;
             target = dan;
+            timeDanger = 10;
         }        
     }
 }

@@ -93,6 +93,10 @@ namespace Tests
             Assert.Contains("sound wolf_attack", game.Do("wait 0.5"));
             Assert.Contains("fill 0.8", game.Do("wait 0.6\nshow Health"));
             Assert.True(Distance(game, "Wolf") < 2.5);
+            Aim(game, "Wolf/HeadHit");
+            game.Do("key Mouse0\nwait 1.5");                                  // its death ends the danger late in the countdown
+            Aim(game, "Bear/BodyHit");
+            Assert.Contains("fill 0.9", game.Do("key Mouse0\nwait 2\nshow DangerBar1")); // and the bear's starts it afresh
 
             using var bear = Hunt();
             Aim(bear, "Bear/BodyHit");
