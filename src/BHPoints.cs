@@ -19,10 +19,9 @@ public class BHPoints : MonoBehaviour
 
     public Transform GetPoints(Transform target, float distance)
     {
-        // The probe is an offset from the world origin along the target's facing direction, not
-        // from the target's position; for example forward (0,0,1) and distance 10 probe at
-        // (0,0,10).
-        Vector3 tmp = target.forward * distance;
+        // The probe is distance ahead of the target along its facing direction; for example a
+        // target at the origin facing (0,0,1) with distance 10 probes at (0,0,10).
+        Vector3 tmp = target.position + target.forward * distance;
         Transform point = null;
         // A squared-distance start value, so points farther than 1000 units from the probe are
         // never chosen.

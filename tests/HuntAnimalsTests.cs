@@ -239,6 +239,7 @@ namespace Tests
             Assert.DoesNotContain("Code  pos (0, 0, 0)", grid);                  // the player stands there
             var points = game.Do("call Waypoints BHPoints.GetPoints Player 60\ncall Waypoints BHPoints.GetPoints Player 60\ncall Waypoints BHPoints.GetRandomPoint");
             Assert.Matches(@"returned Point5\r?\n(.|\n)*returned Point1\r?\n(.|\n)*returned Point\d", points);
+            Assert.Contains("returned Point2", game.Do("axis Horizontal 1\nhold LeftShift\nwait 4\nrelease LeftShift\naxis Horizontal 0\ncall Waypoints BHPoints.GetPoints Player 40")); // ahead of where it now stands
         }
 
         static void Aim(Game game, string name)
