@@ -35,8 +35,8 @@ public class BHZoomButton : MonoBehaviour
     }
     public void SwichButton(bool value) {
 
-        // The mapping is inverted: false shows the "active" sprite and true shows "inActive".
-        zoomButton.sprite = value == false ? active : inActive;
+        // Zoomed shows the "active" sprite, unzoomed "inActive".
+        zoomButton.sprite = value ? active : inActive;
     }
     public void SwichButton() {
         // enableScope needs an entry for every weapon index that chooseWeaponEvent can send.

@@ -296,7 +296,7 @@ public class WeaponController : Weapon
             // Fires the zoom event only on change; iszoom holds the last value sent.
             if (iszoom != Zooming)
             {
-                BHWeaponEventAggregator.weaponZoomEvent.Invoke(iszoom);
+                BHWeaponEventAggregator.weaponZoomEvent.Invoke(Zooming);
                 iszoom = Zooming;
             }
 
