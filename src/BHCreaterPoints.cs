@@ -54,8 +54,10 @@ public class BHCreaterPoints : MonoBehaviour
                 }
                 else
                 {
-                    // The last pass still places and tests one point before the loop ends.
+                    // Every point is placed, so the object made on this last pass is dropped.
                     generate = false;
+                    Destroy(ins);
+                    break;
                 }
             }
             ins.transform.position = new Vector3(x, y, z);

@@ -235,7 +235,7 @@ namespace Tests
             using var game = Hunt();
             Assert.Equal(10, Count(game.StartOutput, "log: 1"));
             var grid = game.Do("show PointGrid");
-            Assert.Equal(9, Count(grid, "Cool GameObject made from Code  pos (")); // nine of ten, the last laid twice
+            Assert.Equal(8, Count(grid, "Cool GameObject made from Code  pos (")); // the nine, once each, but the player's
             Assert.DoesNotContain("Code  pos (0, 0, 0)", grid);                  // the player stands there
             var points = game.Do("call Waypoints BHPoints.GetPoints Player 60\ncall Waypoints BHPoints.GetPoints Player 60\ncall Waypoints BHPoints.GetRandomPoint");
             Assert.Matches(@"returned Point5\r?\n(.|\n)*returned Point1\r?\n(.|\n)*returned Point\d", points);
