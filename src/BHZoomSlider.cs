@@ -71,7 +71,8 @@ public class BHZoomSlider : MonoBehaviour
     }
     public void ShowZoomButton(int index) {
 
-        // Buttons with index >= count[index] are hidden. zoomList is not reset here.
+        // Buttons with index >= count[index] are hidden, and the slider goes back to the first
+        // zoom, as the gun taken in hand does.
         int maxZoom = count[index];
         for (int i = 0; i < zoomButton.Length; i++)
         {
@@ -80,5 +81,6 @@ public class BHZoomSlider : MonoBehaviour
             else if (zoomButton[i])
                 zoomButton[i].gameObject.SetActive(false);
         }
+        Swich(0);
     }
 }
