@@ -29,8 +29,9 @@ public class SimpleFpsCounter : MonoBehaviour
 		// Computed once, so a later resolution change does not move the label.
 		infoRect = ConvertRect(InfoRect);
 
-		style.fontSize = 32;     
+		style.fontSize = (int)FontSize;     
 		style.fontStyle = FontStyle.Bold;
+		style.normal.textColor = FontColor;
 	}
 
 	Rect ConvertRect(Rect relativeRect)
