@@ -82,8 +82,10 @@ public class AS_BulletHiter : MonoBehaviour
         GameObject sObj = Instantiate(SoundObj, point, Quaternion.identity);
         sObj.GetComponent<AS_SoundOnHit>().Sounds = Sounds;
         sObj.GetComponent<AS_SoundOnHit>().MG = MG;
-        // The spawned sound copy is removed after three seconds.
+        // The spawned sound copy is removed after three seconds, the object it was copied from at
+        // once.
         Destroy(sObj, 3);
+        Destroy(SoundObj);
 
     }
 }
