@@ -29,6 +29,11 @@ public class BHDogInterfaceControll : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        BHDogControll.dogevent.RemoveListener(SwichButton);
+    }
+
     void SwichButton()
     {
         // Attack and End leave the sprite unchanged.
