@@ -37,10 +37,14 @@ public class BHWeaponEventAggregator : MonoBehaviour
     private void Awake()
     {
         instance = this;
-        // Static events outlive this object, so each new Awake adds one more listener to the same
-        // event.
+        // Static events outlive this object, so the listener added here is removed in OnDestroy.
         weaponShotEvent.AddListener(OnUnitDied);
 
+    }
+
+    private void OnDestroy()
+    {
+        weaponShotEvent.RemoveListener(OnUnitDied);
     }
 
     private void Start()
