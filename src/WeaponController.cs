@@ -296,7 +296,7 @@ public class WeaponController : Weapon
             // Fires the zoom event only on change; iszoom holds the last value sent.
             if (iszoom != Zooming)
             {
-                BHWeaponEventAggregator.weaponZoomEvent.Invoke(iszoom);
+                BHWeaponEventAggregator.weaponZoomEvent.Invoke(Zooming);
                 iszoom = Zooming;
             }
 
@@ -514,9 +514,10 @@ public class WeaponController : Weapon
         }
 
         // The centre-screen hit is cached every frame and reused by the shot coroutine, so shots
-        // land on what was under the crosshair on the last Update.
+        // land on what was under the crosshair on the last Update. A miss leaves hit empty, and
+        // with the arms up the block still runs so that they are lowered below.
         ray = FPSCamera.ViewportPointToRay(new Vector3(0.5f, 0.5f, 0));
-        if (Physics.Raycast(ray, out hit, MaxShotDistance, layerMask))
+        if (Physics.Raycast(ray, out hit, MaxShotDistance, layerMask) || upArms)
         {
             float distance = hit.distance;
             if (hit.collider)
@@ -649,11 +650,10 @@ public class WeaponController : Weapon
             if (takeInMag> ammo.ClipSize)
             {
                 ammo.ammo +=  ammo.ClipSize;
-                // Here the magazine takes every remaining spare; the loop count is set one below
-                // the loaded total.
-                numberAmmo = ammo.ammo - 1;
+                // Here the magazine takes every remaining spare, one loop for each.
+                numberAmmo = ammo.ClipSize;
                 ammo.ClipSize = 0;
-                Inventory.Instance.GetItem(ammo.ammoItem, takeInMag);
+                Inventory.Instance.GetItem(ammo.ammoItem, numberAmmo);
             }
             else
             {

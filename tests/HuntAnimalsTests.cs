@@ -56,6 +56,13 @@ namespace Tests
             Assert.Equal(at, Where(game, "Deer", "wait 2"));                   // and the agent is off
             foreach (var pref in new[] { "\"DeathDeer\": 1", "\"AllDeath\": 1", "\"HeadshotDeer\": 1", "\"AllHeadshot\": 1", "\"danger\": 1.0" })
                 Assert.Contains(pref, game.Prefs);
+            foreach (var (scene, animal, wait) in new[] { ("Meadow", "Fox", "wait 12"), ("Taiga", "Wolf", "") }) // their ragdolls too, inactive till the swap
+            {
+                using var other = Hunt(scene);
+                other.Do(wait);
+                Aim(other, animal + "/HeadHit");
+                Assert.Contains("  Ragdoll  pos", other.Do("key Mouse0\nwait 0.6\nshow " + animal));
+            }
         }
 
         [Fact]
@@ -86,6 +93,10 @@ namespace Tests
             Assert.Contains("sound wolf_attack", game.Do("wait 0.5"));
             Assert.Contains("fill 0.8", game.Do("wait 0.6\nshow Health"));
             Assert.True(Distance(game, "Wolf") < 2.5);
+            Aim(game, "Wolf/HeadHit");
+            game.Do("key Mouse0\nwait 1.5");                                  // its death ends the danger late in the countdown
+            Aim(game, "Bear/BodyHit");
+            Assert.Contains("fill 0.9", game.Do("key Mouse0\nwait 2\nshow DangerBar1")); // and the bear's starts it afresh
 
             using var bear = Hunt();
             Aim(bear, "Bear/BodyHit");
@@ -125,6 +136,7 @@ namespace Tests
             Assert.Matches(@"fill 0\.[2-4]", game.Do("wait 4\nshow DangerBar1"));
             double Turn(string commands) => double.Parse(Regex.Match(game.Do(commands + "\nshow Danger"), @"Danger  rot \(0, 0, ([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
             Assert.True(Math.Abs(Turn("") - Turn("axis Mouse X 1\nwait 0.2\naxis Mouse X 0\nwait 0.5")) > 3); // it turns as the bear moves on screen
+            Assert.InRange(Turn(""), 60, 120);                                  // to the left, where the bear now is
             Assert.Contains("alpha 0", game.Do("wait 5\nshow Danger"));
             var gone = Distance(game, "Bear");
             Assert.True(Distance(game, "Bear", "wait 2") > gone + 5);  // off to a waypoint
@@ -223,10 +235,11 @@ namespace Tests
             using var game = Hunt();
             Assert.Equal(10, Count(game.StartOutput, "log: 1"));
             var grid = game.Do("show PointGrid");
-            Assert.Equal(9, Count(grid, "Cool GameObject made from Code  pos (")); // nine of ten, the last laid twice
+            Assert.Equal(8, Count(grid, "Cool GameObject made from Code  pos (")); // the nine, once each, but the player's
             Assert.DoesNotContain("Code  pos (0, 0, 0)", grid);                  // the player stands there
             var points = game.Do("call Waypoints BHPoints.GetPoints Player 60\ncall Waypoints BHPoints.GetPoints Player 60\ncall Waypoints BHPoints.GetRandomPoint");
             Assert.Matches(@"returned Point5\r?\n(.|\n)*returned Point1\r?\n(.|\n)*returned Point\d", points);
+            Assert.Contains("returned Point2", game.Do("axis Horizontal 1\nhold LeftShift\nwait 4\nrelease LeftShift\naxis Horizontal 0\ncall Waypoints BHPoints.GetPoints Player 40")); // ahead of where it now stands
         }
 
         static void Aim(Game game, string name)
