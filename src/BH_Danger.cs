@@ -113,12 +113,14 @@ public class BH_Danger : MonoBehaviour
     public void SetDanger(bool value, Transform dan)
     {
         // Repeated calls with the same transform do nothing, so the timer and state are not reset
-        // by per-frame calls.
+        // by per-frame calls. A cleared threat restarts the countdown for the next one, as a
+        // timeout does.
         if (dan != target)
         {
             Danger = value;
             target = dan;
-            timeDanger = 10;
+            if (!value)
+                timeDanger = 10;
         }        
     }
 }
