@@ -460,7 +460,7 @@ public class GraphicSettings : MonoBehaviour
     {
         qualityText.AddComponent<LocalizeUIText>();
         // Defaults to Medium (2) when nothing is saved.
-        int value = PlayerPrefsHelper.GetInt("QualityState", 2);
+        int value = PlayerPrefsHelper.GetInt("QualityState", (int)QualityState.Medium);
         // The Unity quality level is set before the preset, as in ChangeQuality, so the preset's (or
         // Custom's saved) texture, shadow, AA and vsync values replace the level's own.
         QualitySettings.SetQualityLevel(value);
@@ -492,8 +492,8 @@ public class GraphicSettings : MonoBehaviour
         if (!auto)
         {
             // A manual change outside a preset switches the screen to Custom (6).
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         QualitySettings.masterTextureLimit = num;
     }
@@ -511,8 +511,8 @@ public class GraphicSettings : MonoBehaviour
         PlayerPrefsHelper.SetInt("VSyncCount", num);
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         vSyncCountText.AddComponent<LocalizeUIText>();
         QualitySettings.vSyncCount = num;
@@ -532,8 +532,8 @@ public class GraphicSettings : MonoBehaviour
         PlayerPrefsHelper.SetInt("AntiAliasing", num);
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         antiAliasingText.AddComponent<LocalizeUIText>();
         QualitySettings.antiAliasing = num == 0 ? 0 : 1 << num;
@@ -555,8 +555,8 @@ public class GraphicSettings : MonoBehaviour
         PlayerPrefsHelper.SetInt("ViewDistance", (int)viewDistance.value);
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
     }
 
@@ -573,8 +573,8 @@ public class GraphicSettings : MonoBehaviour
         PlayerPrefsHelper.SetInt("Shadows", num);
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         shadowsText.AddComponent<LocalizeUIText>();
         QualitySettings.shadows = (ShadowQuality)num;
@@ -593,8 +593,8 @@ public class GraphicSettings : MonoBehaviour
         PlayerPrefsHelper.SetInt("ShadowsResolution", num);
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         shadowsResolutionText.AddComponent<LocalizeUIText>();
         QualitySettings.shadowResolution = (ShadowResolution)num;
@@ -612,8 +612,8 @@ public class GraphicSettings : MonoBehaviour
     {
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         if (!isSlowMotion)
         {
@@ -648,8 +648,8 @@ public class GraphicSettings : MonoBehaviour
     {
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         // Needs postBehaviour set; outside the game menu it must come from the inspector.
         if (!isPostPro)
@@ -677,8 +677,8 @@ public class GraphicSettings : MonoBehaviour
     {
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         if (!isAmbient)
         {
@@ -705,8 +705,8 @@ public class GraphicSettings : MonoBehaviour
     {
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         if (!isDepth)
         {
@@ -731,8 +731,8 @@ public class GraphicSettings : MonoBehaviour
     {
         if (!auto)
         {
-            ChangeQuality(6);
-            qualityDrop.value = 6;
+            ChangeQuality((int)QualityState.Custom);
+            qualityDrop.value = (int)QualityState.Custom;
         }
         if (!isBlur)
         {
