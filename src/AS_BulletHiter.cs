@@ -24,7 +24,7 @@ public class AS_BulletHiter : MonoBehaviour
 
     public DamageMultiplication damageMultiplication;
 
-    private Vector3 tochaPopadania;
+    private Vector3 hitPoint;
     private Rigidbody rb;
     void Awake()
     {
@@ -39,7 +39,7 @@ public class AS_BulletHiter : MonoBehaviour
 
         if (DecayFX)
         {
-            GameObject decayObj = Instantiate(DecayFX, hit.point, Quaternion.identity) as GameObject;
+            GameObject decayObj = Instantiate(DecayFX, hit.point, Quaternion.identity);
             // Parented so the decay effect follows this body part as it moves.
             decayObj.transform.parent = transform;
             decayObj.transform.forward = bullet.position - (Vector3.up * 0.2f);
@@ -65,7 +65,7 @@ public class AS_BulletHiter : MonoBehaviour
                 BHGameLogics.instance.Scoring("headshot", 1);
                 headshot = true;
             }
-            tochaPopadania = hit.point;
+            hitPoint = hit.point;
             rb = hit.collider.gameObject.GetComponent<Rigidbody>();
             // The enum's numeric value is the multiplier, so 10 damage on an X5 collider passes 50
             // to the animal.

@@ -902,9 +902,9 @@ public class WeaponController : Weapon
     IEnumerator ShellPlay(float delay)
     {
         yield return new WaitForSeconds(delay);
-        GameObject ShellInsstance = Instantiate(effect.shell, effect.shellTransform.position, effect.shellTransform.rotation) as GameObject;
-        ShellInsstance.GetComponent<Rigidbody>().AddForce(effect.shellTransform.forward);
-        ShellInsstance.GetComponent<Rigidbody>().AddTorque(effect.shellTransform.forward * 5);
+        GameObject shellInstance = Instantiate(effect.shell, effect.shellTransform.position, effect.shellTransform.rotation);
+        shellInstance.GetComponent<Rigidbody>().AddForce(effect.shellTransform.forward);
+        shellInstance.GetComponent<Rigidbody>().AddTorque(effect.shellTransform.forward * 5);
 
         if (audio.shell)
         {
