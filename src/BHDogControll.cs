@@ -315,9 +315,7 @@ public class BHDogControll : MonoBehaviour
 
         for (int i = 0; i < targets.Count; i++)
         {
-            Vector3 targetPosition = transform.position - targets[i].transform.position;
-
-            float distance = targetPosition.sqrMagnitude;
+            float distance = (transform.position - targets[i].transform.position).sqrMagnitude;
 
             if(minDistance > distance)
             {

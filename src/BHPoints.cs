@@ -21,7 +21,7 @@ public class BHPoints : MonoBehaviour
     {
         // The probe is distance ahead of the target along its facing direction; for example a
         // target at the origin facing (0,0,1) with distance 10 probes at (0,0,10).
-        Vector3 tmp = target.position + target.forward * distance;
+        Vector3 probe = target.position + target.forward * distance;
         Transform point = null;
         // A squared-distance start value, so points farther than 1000 units from the probe are
         // never chosen.
@@ -29,12 +29,11 @@ public class BHPoints : MonoBehaviour
 
         for (int i = 0; i < points.Count; i++)
         {                              
-            Vector3 tmp1 = tmp - points[i].position;
-            float tmp3 = tmp1.sqrMagnitude;
+            float sqrDistance = (probe - points[i].position).sqrMagnitude;
 
-            if (tmp3 < DistancePoint)
+            if (sqrDistance < DistancePoint)
             {
-                DistancePoint = tmp3;
+                DistancePoint = sqrDistance;
                 point = points[i];
             }
         }
