@@ -57,7 +57,7 @@ public class BHBagControll : MonoBehaviour
             // The carcass stays 1.5 seconds so the pickup camera can use its Useable child before
             // it is removed.
             Destroy(animal.gameObject, 1.5f);
-            CameraAnimation.p = animal.GetComponentInChildren<Useable>().transform;
+            CameraAnimation.pickUpPoint = animal.GetComponentInChildren<Useable>().transform;
             BHWeaponEventAggregator.SwichState(BHWeaponEventAggregator.State.addToBackpack);
         }
         else

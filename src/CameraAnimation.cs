@@ -5,7 +5,7 @@ public class CameraAnimation : MonoBehaviour {
     public Animator animator;
     public Transform player;
     public float speedMove;
-    public static Transform p;
+    public static Transform pickUpPoint;
     [System.Serializable]
     public class Animation
     {
@@ -42,12 +42,12 @@ public class CameraAnimation : MonoBehaviour {
     {
         Vector3 startPosition = player.transform.position;
         Quaternion startRotation = player.transform.rotation;
-        // p must be assigned before an addToBackpack state arrives. Its x and z are taken at the
-        // player's height.
-        Vector3 pointLook = new Vector3(p.position.x, player.position.y, p.position.z);
+        // pickUpPoint must be assigned before an addToBackpack state arrives. Its x and z are taken
+        // at the player's height.
+        Vector3 pointLook = new Vector3(pickUpPoint.position.x, player.position.y, pickUpPoint.position.z);
         Vector3 dirLook = pointLook - startPosition;
-        // 03f is 3. With the player at (0,y,0) and p at (10,y,0), the stop point is (7,y,0).
-        Vector3 point = pointLook - dirLook.normalized * 03f;
+        // With the player at (0,y,0) and pickUpPoint at (10,y,0), the stop point is (7,y,0).
+        Vector3 point = pointLook - dirLook.normalized * 3f;
 
         // Only x and z are compared. MoveTowards lands exactly on the target, so the loop ends.
         while (player.transform.position != new Vector3(point.x, player.transform.position.y, point.z))
