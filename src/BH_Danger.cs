@@ -110,15 +110,15 @@ public class BH_Danger : MonoBehaviour
         }
     }
 
-    public void SetDanger(bool value, Transform dan)
+    public void SetDanger(bool value, Transform threat)
     {
         // Repeated calls with the same transform do nothing, so the timer and state are not reset
         // by per-frame calls. A cleared threat restarts the countdown for the next one, as a
         // timeout does.
-        if (dan != target)
+        if (threat != target)
         {
             Danger = value;
-            target = dan;
+            target = threat;
             if (!value)
                 timeDanger = 10;
         }        

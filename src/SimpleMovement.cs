@@ -6,8 +6,8 @@ public class SimpleMovement : MonoBehaviour
 
     public void FixedUpdate()
     {
-        Vector3 timeSpacedDirection = new Vector3(Input.GetAxisRaw("Horizontal"), 0, Input.GetAxisRaw("Vertical"));
+        Vector3 direction = new Vector3(Input.GetAxisRaw("Horizontal"), 0, Input.GetAxisRaw("Vertical"));
         // Raw axes are -1, 0 or 1; speed is units per second, local space.
-        transform.Translate(timeSpacedDirection * speed * Time.fixedDeltaTime, Space.Self);
+        transform.Translate(direction * speed * Time.fixedDeltaTime, Space.Self);
     }
 }
