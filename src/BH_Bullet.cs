@@ -37,7 +37,7 @@ public class BH_Bullet : MonoBehaviour {
     public int identifiBuletIndex;
     private float timeDirection;
     private float timeFly;
-    private float StartPawerBullet;
+    private float bulletSpeed;
     private bool fly;
     private RaycastHit hitedBullet;
     private Transform targetCam;
@@ -61,7 +61,7 @@ public class BH_Bullet : MonoBehaviour {
         parent = transform.parent;
     }
 
-    void SetActive( int index)
+    void SetBulletIndex(int index)
     {        
         identifiBuletIndex = index;
     }
@@ -72,9 +72,9 @@ public class BH_Bullet : MonoBehaviour {
     {
         if (fly)
         {
-            // Moves at StartPawerBullet units per scaled second, so lowering timeScale slows the
+            // Moves at bulletSpeed units per scaled second, so lowering timeScale slows the
             // visible flight.
-            transform.position = Vector3.MoveTowards(transform.position, hitedBullet.point, StartPawerBullet * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, hitedBullet.point, bulletSpeed * Time.deltaTime);
             // Exact equality works because MoveTowards returns the target itself once it is within
             // one step.
             if (transform.position == hitedBullet.point && bullets[identifiBuletIndex].bulletObj.activeSelf)
@@ -110,7 +110,7 @@ public class BH_Bullet : MonoBehaviour {
     /// Only shots whose hit distance lies strictly between the bullet's min and max get the bullet
     /// camera; other shots leave everything unchanged.
     /// </summary>
-    public void FlightBullets(RaycastHit hited, float direction, Transform muzzle, Transform hitTarget)
+    public void FlightBullets(RaycastHit hited, float speed, Transform muzzle, Transform hitTarget)
     {
                
         if (hited.distance > bullets[identifiBuletIndex].minimumDistanceOfDefeat && hited.distance < bullets[identifiBuletIndex].maximumDistanceOfDefeat)
@@ -119,7 +119,7 @@ public class BH_Bullet : MonoBehaviour {
             transform.rotation = muzzle.transform.rotation;
             targetCam = hitTarget;
             hitedBullet = hited;
-            StartPawerBullet = direction;
+            bulletSpeed = speed;
             timeDirection = 0;
             timeFly = 0;
 
@@ -196,7 +196,7 @@ public class BH_Bullet : MonoBehaviour {
             SetTimeScale(hitedBullet.distance/1000);
             if (bulletCamera.GetComponent<Camera>().fieldOfView != CameraFieldMin)
             {
-                bulletCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(bulletCamera.GetComponent<Camera>().fieldOfView, CameraFieldMin, 1f * 0.01f);
+                bulletCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(bulletCamera.GetComponent<Camera>().fieldOfView, CameraFieldMin, 0.01f);
             }
         }
         else
@@ -205,7 +205,7 @@ public class BH_Bullet : MonoBehaviour {
             SetTimeScale(0.5f);
             if (bulletCamera.GetComponent<Camera>().fieldOfView != CameraFieldMax)
             {
-                bulletCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(bulletCamera.GetComponent<Camera>().fieldOfView, CameraFieldMax, 1f * 0.01f);
+                bulletCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(bulletCamera.GetComponent<Camera>().fieldOfView, CameraFieldMax, 0.01f);
             }
         }
 
@@ -236,11 +236,11 @@ public class BH_Bullet : MonoBehaviour {
         // unit of the camera, where time nearly stops.
         if (distance < 1*1 && distance > -1*1)
         {
-            Time.timeScale = Mathf.Lerp(Time.timeScale, 0.00075f, 1f * 0.75f);
+            Time.timeScale = Mathf.Lerp(Time.timeScale, 0.00075f, 0.75f);
         }
         else if(Time.timeScale != 1)
         {
-            Time.timeScale = Mathf.Lerp(Time.timeScale, 0.1f, 1f * 0.75f);
+            Time.timeScale = Mathf.Lerp(Time.timeScale, 0.1f, 0.75f);
         }
        
 
@@ -249,7 +249,7 @@ public class BH_Bullet : MonoBehaviour {
             FollowCamera(targetCam, 0.5f);
             if (bulletCamera.GetComponent<Camera>().fieldOfView != CameraFieldMax)
             {
-                bulletCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(bulletCamera.GetComponent<Camera>().fieldOfView, CameraFieldMax, 1f * 0.01f);
+                bulletCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(bulletCamera.GetComponent<Camera>().fieldOfView, CameraFieldMax, 0.01f);
             }
 
             SetTimeScale(0.5f);
@@ -269,7 +269,7 @@ public class BH_Bullet : MonoBehaviour {
             FollowCamera(transform, 0.5f);
             if (bulletCamera.GetComponent<Camera>().fieldOfView != CameraFieldMin)
             {
-                bulletCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(bulletCamera.GetComponent<Camera>().fieldOfView, CameraFieldMin, 1f * 0.01f);
+                bulletCamera.GetComponent<Camera>().fieldOfView = Mathf.Lerp(bulletCamera.GetComponent<Camera>().fieldOfView, CameraFieldMin, 0.01f);
             }
         }
 
@@ -291,10 +291,7 @@ public class BH_Bullet : MonoBehaviour {
 
     Vector3 RandomOffset()
     {
-        Vector3 rand = Vector3.zero;
-        rand = new Vector3(rand.x + UnityEngine.Random.Range(-0.25f, 0.25f), rand.y + UnityEngine.Random.Range(-0.25f, 0.25f), rand.z + UnityEngine.Random.Range(-0.25f, 0.25f));
-
-        return rand;
+        return new Vector3(UnityEngine.Random.Range(-0.25f, 0.25f), UnityEngine.Random.Range(-0.25f, 0.25f), UnityEngine.Random.Range(-0.25f, 0.25f));
     }
 
     void SelectionActionCamera(float position)
