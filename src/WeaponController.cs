@@ -193,10 +193,10 @@ public class WeaponController : Weapon
 
         if (NormalCamera)
         {
-            NormalCamera.GetComponent<Camera>().fieldOfView = 60;
+            NormalCamera.fieldOfView = 60;
             // fovTemp is the unzoomed FOV that Update eases back to, so it must be read after the
             // 60 is set.
-            fovTemp = NormalCamera.GetComponent<Camera>().fieldOfView;
+            fovTemp = NormalCamera.fieldOfView;
         }
 
         isSlowMotion = PlayerPrefsHelper.GetBool("IsSlowMotion", false);
@@ -262,7 +262,7 @@ public class WeaponController : Weapon
             }
 
             // Horizontal bob runs at twice the vertical frequency, tracing a figure-eight.
-            float x = Mathf.Cos(Time.time * 10 * weaponBobSpeed) * 0.3f * amount; ;
+            float x = Mathf.Cos(Time.time * 10 * weaponBobSpeed) * 0.3f * amount;
             float y = Mathf.Sin(Time.time * 5 * weaponBobSpeed) * 0.2f * smooth;
 
            
@@ -339,12 +339,12 @@ public class WeaponController : Weapon
             {
                 // Eases FOV a tenth of the remaining gap per frame, e.g. 60 toward 20 gives 56,
                 // then 52.4. This is frame-rate dependent.
-                NormalCamera.GetComponent<Camera>().fieldOfView += (ZoomFOVLists[IndexZoom] - NormalCamera.GetComponent<Camera>().fieldOfView) / 10;
+                NormalCamera.fieldOfView += (ZoomFOVLists[IndexZoom] - NormalCamera.fieldOfView) / 10;
             }
         }
         else
         {
-                NormalCamera.GetComponent<Camera>().fieldOfView += (fovTemp - NormalCamera.GetComponent<Camera>().fieldOfView) / 10;
+                NormalCamera.fieldOfView += (fovTemp - NormalCamera.fieldOfView) / 10;
         }
 
 
@@ -365,8 +365,8 @@ public class WeaponController : Weapon
         }
 
         // Reload is offered whenever the magazine is not full.
-        bool ammoToBool = ammo.ammo == ammo.ammoPack ? false : true;
-        BHWeaponEventAggregator.weaponReloadEvent.Invoke(ammoToBool);
+        bool canReload = ammo.ammo != ammo.ammoPack;
+        BHWeaponEventAggregator.weaponReloadEvent.Invoke(canReload);
 
         if (state == GunState.shot)
         {
@@ -419,8 +419,7 @@ public class WeaponController : Weapon
 
             if (animstate.IsName(animation.bolt))
             {
-                AnimatorStateInfo animstateB = animator.GetCurrentAnimatorStateInfo(0);
-                float animtime = animstateB.length;
+                float animtime = animstate.length;
                 boltTime += Time.deltaTime;
 
                 if (boltTime >= animtime)
@@ -442,8 +441,7 @@ public class WeaponController : Weapon
                 if (animstate.IsName(animation.reload))
                 {
 
-                    AnimatorStateInfo animstateB = animator.GetCurrentAnimatorStateInfo(0);
-                    float animtime = animstateB.length;
+                    float animtime = animstate.length;
                     reloadTime += Time.deltaTime;
 
                     if (reloadTime >= animtime)
@@ -488,8 +486,7 @@ public class WeaponController : Weapon
                     AnimatorStateInfo animstate = animator.GetCurrentAnimatorStateInfo(0);
                     if (animstate.IsName("reload_bolt"))
                     {
-                        AnimatorStateInfo animstateB = animator.GetCurrentAnimatorStateInfo(0);
-                        float animtime = animstateB.length;
+                        float animtime = animstate.length;
                         reloadEndTime += Time.deltaTime;
 
 
@@ -794,9 +791,9 @@ public class WeaponController : Weapon
             float distance = hit.distance;
             float speedBullet = 450;
             // Hit is delayed by distance over 450 units/s, e.g. 90 units gives 0.2 s.
-            float delay1 = distance / speedBullet;
+            float hitDelay = distance / speedBullet;
 
-            StartCoroutine(OnHit(delay1, hitScanPoint));
+            StartCoroutine(OnHit(hitDelay, hitScanPoint));
 
             bool isShotTarget = false;
             if (hit.collider && hit.collider.gameObject.GetComponent<AS_BulletHiter>())
