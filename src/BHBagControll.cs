@@ -95,7 +95,7 @@ public class BHBagControll : MonoBehaviour
             yield return null;
             backpackInterface.progress.fillAmount = Mathf.MoveTowards(backpackInterface.progress.fillAmount, items / slots, backpackInterface.progressSpeed * Time.deltaTime);
             // The full-bag message replaces the pickup message once the bar reaches 1.
-            bool done = backpackInterface.progress.fillAmount >= 1 ? true : false;
+            bool done = backpackInterface.progress.fillAmount >= 1;
             PickUpMassage.SetActive(!done);
             BagDoneMassage.SetActive(done);
         }

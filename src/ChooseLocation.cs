@@ -45,10 +45,10 @@ public class ChooseLocation : MonoBehaviour {
             dot.transform.position = Vector2.Lerp(dot.transform.position, dots[indexLocation].position, scrollSpeed);
         }
 
-        bool left = indexLocation == 0 ? false : true;
+        bool left = indexLocation != 0;
         Left.gameObject.SetActive(left);
 
-        bool right = indexLocation >= mapCount ? false : true;
+        bool right = indexLocation < mapCount;
         Right.gameObject.SetActive(right);
 	}
 

@@ -9,30 +9,30 @@ public class NURotator : MonoBehaviour {
 	public float speedFillDown;
 
 	RectTransform rt;
-	Image irt;
+	Image image;
 
-	bool value;
+	bool filling;
 
 	void Start () {
 		rt = GetComponent<RectTransform> ();
-		irt = GetComponent<Image> ();
+		image = GetComponent<Image> ();
 	}
 
 	void Update () {
 		rt.Rotate (SpeedVector * Time.deltaTime);
 
-		(value ? (System.Action)LoadUp : LoadDown) ();
+		(filling ? (System.Action)LoadUp : LoadDown) ();
 	}
 
 	void LoadUp()
 	{
-		irt.fillAmount += speedFillUp * Time.deltaTime;
-		value = irt.fillAmount >= 1 ? false : true;
+		image.fillAmount += speedFillUp * Time.deltaTime;
+		filling = image.fillAmount < 1;
 	}
 
 	void LoadDown()
 	{
-		irt.fillAmount -= speedFillDown * Time.deltaTime;
-		value = irt.fillAmount <= 0 ? true : false;
+		image.fillAmount -= speedFillDown * Time.deltaTime;
+		filling = image.fillAmount <= 0;
 	}
 }
