@@ -15,8 +15,8 @@ public class VolumeControll : MonoBehaviour {
 	AudioSource[] source;
 
 	NGameMenu.NGameMenuState state;
-	List<float> value = new List<float>();
-	float v;
+	List<float> startVolumes = new List<float>();
+	float musicValue;
 
     void Awake ()
     {
@@ -30,12 +30,12 @@ public class VolumeControll : MonoBehaviour {
 		SoundVolume();
 		MusicVolume();
 
-		// Start volumes are captured in the same order as the source array, so value[i] always
-		// belongs to source[i].
+		// Start volumes are captured in the same order as the source array, so startVolumes[i]
+		// always belongs to source[i].
 		source = GetComponentsInChildren<AudioSource>();
 
 		for (int i = 0; i < source.Length; i++) {
-			value.Add (source [i].volume);
+			startVolumes.Add (source [i].volume);
 		}
 	}
 
@@ -84,7 +84,7 @@ public class VolumeControll : MonoBehaviour {
 					}
 				} else {
 					for (int i = 0; i < source.Length; i++) {
-						source [i].volume = value[i];
+						source [i].volume = startVolumes[i];
 					}
 				}
 
@@ -107,15 +107,15 @@ public class VolumeControll : MonoBehaviour {
 			if (UserSettings.MusicVolume != 0f) {
 				// In action the music aims halfway between -20 and the user level: 0 gives -10 and
 				// -40 gives -30. Lerp closes 10% of the gap each frame.
-				v = Mathf.Lerp (v, -20 + (musicVolume + 20) / 2, 0.1f);
-				Mixer.SetFloat ("MusicValue", v);
+				musicValue = Mathf.Lerp (musicValue, -20 + (musicVolume + 20) / 2, 0.1f);
+				Mixer.SetFloat ("MusicValue", musicValue);
 			} else { 
 				Mixer.SetFloat ("MusicValue", -80f);
 			}
 		} else { 
 			if (UserSettings.MusicVolume != 0f) {
-				v = Mathf.Lerp (v, musicVolume, 0.1f);
-				Mixer.SetFloat ("MusicValue", v);
+				musicValue = Mathf.Lerp (musicValue, musicVolume, 0.1f);
+				Mixer.SetFloat ("MusicValue", musicValue);
 			} else { 
 				Mixer.SetFloat ("MusicValue", -80f);
 			}
