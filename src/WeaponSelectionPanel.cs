@@ -68,16 +68,16 @@ public class WeaponSelectionPanel : MonoBehaviour {
         if (parameters.Ipawer.fillAmount != weaponSelect[BHGameSetting.Gun].pawer / 100)
         { 
 			parameters.Ipawer.fillAmount = Mathf.MoveTowards(parameters.Ipawer.fillAmount, weaponSelect[BHGameSetting.Gun].pawer / 100, speedUpdateParameter); 
-			float  Ip = parameters.Ipawer.fillAmount * 100f; parameters.Tpawer.text = "" + (int)Ip;
+			parameters.Tpawer.text = "" + (int)(parameters.Ipawer.fillAmount * 100f);
 		}
         if (parameters.Iaccuracy.fillAmount != weaponSelect[BHGameSetting.Gun].accuracy / 10) {
 			parameters.Iaccuracy.fillAmount = Mathf.MoveTowards (parameters.Iaccuracy.fillAmount, weaponSelect[BHGameSetting.Gun].accuracy / 100, speedUpdateParameter); 
-			float Ia = parameters.Iaccuracy.fillAmount * 100f; parameters.Taccuracy.text = "" + (int)Ia;
+			parameters.Taccuracy.text = "" + (int)(parameters.Iaccuracy.fillAmount * 100f);
 		}
         // Capacity runs 0 to 10. Capacity 6 gives fill 0.6 and the label "6".
         if (parameters.Icapacity.fillAmount != weaponSelect[BHGameSetting.Gun].capacity / 10) {
 			parameters.Icapacity.fillAmount = Mathf.MoveTowards (parameters.Icapacity.fillAmount, weaponSelect[BHGameSetting.Gun].capacity / 10, speedUpdateParameter);
-			float Ic = parameters.Icapacity.fillAmount * 10f; parameters.Tcapacity.text = "" + (int)Ic;
+			parameters.Tcapacity.text = "" + (int)(parameters.Icapacity.fillAmount * 10f);
 		}
 	}
 	void OnBuyGunButton_Click()
