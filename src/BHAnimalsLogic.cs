@@ -217,23 +217,15 @@ public class BHAnimalsLogic : MonoBehaviour
     {
         // Counters are keyed by the GameObject name, so all animals sharing a name add to one
         // count.
-        int Death = PlayerPrefsHelper.GetInt("Death" + gameObject.name, 0);
-        int DeathPlus = Death + 1;
-        PlayerPrefsHelper.SetInt("Death" + gameObject.name, DeathPlus);
+        PlayerPrefsHelper.SetInt("Death" + gameObject.name, PlayerPrefsHelper.GetInt("Death" + gameObject.name, 0) + 1);
 
-        int allDeath = PlayerPrefsHelper.GetInt("AllDeath", 0);
-        int allDeathPlus = allDeath + 1;
-        PlayerPrefsHelper.SetInt("AllDeath", allDeathPlus);
+        PlayerPrefsHelper.SetInt("AllDeath", PlayerPrefsHelper.GetInt("AllDeath", 0) + 1);
 
         if (Headshot)
         {
-            int HeadDeath = PlayerPrefsHelper.GetInt("Headshot" + gameObject.name, 0);
-            int HeadDeathPlus = HeadDeath + 1;
-            PlayerPrefsHelper.SetInt("Headshot" + gameObject.name, HeadDeathPlus);
+            PlayerPrefsHelper.SetInt("Headshot" + gameObject.name, PlayerPrefsHelper.GetInt("Headshot" + gameObject.name, 0) + 1);
 
-            int allheadshot = PlayerPrefsHelper.GetInt("AllHeadshot", 0);
-            int allheadshotPlus = allheadshot + 1;
-            PlayerPrefsHelper.SetInt("AllHeadshot", allheadshotPlus);
+            PlayerPrefsHelper.SetInt("AllHeadshot", PlayerPrefsHelper.GetInt("AllHeadshot", 0) + 1);
         }
 
     }
