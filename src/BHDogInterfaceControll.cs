@@ -19,7 +19,7 @@ public class BHDogInterfaceControll : MonoBehaviour
         if (DC == null)
         {
             // blhud is looked up only when DC was not assigned in the inspector.
-            DC = FindObjectOfType(typeof(BHDogControll)) as BHDogControll;
+            DC = FindObjectOfType<BHDogControll>();
             blhud = DC.GetComponent<bl_Hud>();
         }
 

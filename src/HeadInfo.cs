@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class HeadInfo : MonoBehaviour
@@ -10,7 +9,7 @@ public class HeadInfo : MonoBehaviour
 		this.infoCanvasGroup.alpha = 0f;
 		this.wightX = this.infoTransform.sizeDelta.x;
 		this.infoButton = base.GetComponent<Button>();
-		this.infoButton.onClick.AddListener(new UnityAction(this.OnInfoButton_Click));
+		this.infoButton.onClick.AddListener(this.OnInfoButton_Click);
 	}
 
 	private void Update()

@@ -127,9 +127,8 @@ public class RFKeyboardSettings : MonoBehaviour, ISelectHandler, IEventSystemHan
 		while (this.pressedKey == KeyCode.None)
 		{
 			yield return null;
-			foreach (object obj in Enum.GetValues(typeof(KeyCode)))
+			foreach (KeyCode c in Enum.GetValues(typeof(KeyCode)))
 			{
-				KeyCode c = (KeyCode)obj;
 				if (Input.GetKeyDown(c))
 				{
 					// Escape gives up: the widget is deselected and keeps its key.

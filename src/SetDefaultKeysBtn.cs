@@ -29,11 +29,10 @@ public class SetDefaultKeysBtn : MonoBehaviour
 		// saved ones.
 		PlayerPrefsHelper.DeleteKey("KeyboardSettingsPrefsKey");
 		KeyboardSettings.Init();
-		RFKeyboardSettings[] array = this.keys;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.keys.Length; i++)
 		{
 			// Each widget rereads its binding so the labels show the defaults.
-			array[i].Init();
+			this.keys[i].Init();
 		}
 	}
 
