@@ -50,7 +50,7 @@ public class AchivementsControll : MonoBehaviour
     /// <summary>
     /// Every entry with a matching key advances, and one call may overshoot count.
     /// </summary>
-    public void Event(string id, int valu)
+    public void Event(string id, int value)
     {
         for (int i = 0; i < achivements.Length; i++)
         {
@@ -59,7 +59,7 @@ public class AchivementsControll : MonoBehaviour
             {
                 if (achivements[i].value < achivements[i].count && !achivements[i].Done)
                 {
-                    achivements[i].value += valu;
+                    achivements[i].value += value;
                     PlayerPrefsHelper.SetFloat(achivements[i].key, achivements[i].value);
                 }
                 // Checked after adding, so the call that reaches count completes it; the platform

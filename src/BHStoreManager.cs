@@ -239,12 +239,12 @@ public class BHStoreManager : MonoBehaviour
             BHGameSetting.SetGun(index);
         }
     }
-    void PurchaseRequest(string index, int id)
+    void PurchaseRequest(string key, int id)
     {
         for (int j = 0; j < weapons.Length; j++)
         {
             // Both the key and the index must match.
-            if (weapons[j].keyPlayerPrefs == index && j == id)
+            if (weapons[j].keyPlayerPrefs == key && j == id)
             {
                 Purchase(weapons[j].keyPlayerPrefs, weapons[j].priceGun);
             }
@@ -252,7 +252,7 @@ public class BHStoreManager : MonoBehaviour
         // Map buttons pass id 0; a map is matched by its key.
         for (int j = 0; j < map.Length; j++)
         {
-            if (map[j].keyPlayerPrefs == index)
+            if (map[j].keyPlayerPrefs == key)
             {
                 Purchase(map[j].keyPlayerPrefs, map[j].priceMap);
             }

@@ -52,9 +52,9 @@ public class KeyboardSettings
 		return KeyboardSettings.m_KeyCodes.KeyCodesDefault[keyCode];
 	}
 
-	public static void SetKeyCodes(KeyType keyType, KeyCode keyCode, KeyboardSettingsType settingsTpye = KeyboardSettingsType.Default)
+	public static void SetKeyCodes(KeyType keyType, KeyCode keyCode, KeyboardSettingsType settingsType = KeyboardSettingsType.Default)
 	{
-		if (settingsTpye == KeyboardSettingsType.Default)
+		if (settingsType == KeyboardSettingsType.Default)
 		{
 			// A key may be bound to only one action: any action already holding this key code is
 			// set to None before the new binding is made.
