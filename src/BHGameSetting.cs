@@ -39,14 +39,14 @@ public static class BHGameSetting
         ThisChanged?.Invoke();
     }
 
-    public static string GetBuyWeaponst(string key)
+    public static string GetBuyWeapons(string key)
     {
         return PlayerPrefsHelper.GetString(key, "");
     }
 
-    public static void SetBuyWeaponst(string key, string value)
+    public static void SetBuyWeapons(string key, string value)
     {
-        if (GetBuyWeaponst(key) == value)
+        if (GetBuyWeapons(key) == value)
             return;
         PlayerPrefsHelper.SetString(key, value);
         ThisChanged?.Invoke();

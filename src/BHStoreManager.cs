@@ -138,7 +138,7 @@ public class BHStoreManager : MonoBehaviour
 
        
         // The first weapon is always owned, so there is at least one weapon the player can select.
-        BHGameSetting.SetBuyWeaponst(weapons[0].keyPlayerPrefs, "unlock");
+        BHGameSetting.SetBuyWeapons(weapons[0].keyPlayerPrefs, "unlock");
 
         gameCurrency.MoneyLabels();
 
@@ -161,7 +161,7 @@ public class BHStoreManager : MonoBehaviour
             InAppButtonMap.SetActive(true);
         }
         // The weapon in-app button is shown only when gun 1 is equipped but not owned.
-        if (BHGameSetting.Gun == 1 && BHGameSetting.GetBuyWeaponst(weapons[1].keyPlayerPrefs) != "unlock")
+        if (BHGameSetting.Gun == 1 && BHGameSetting.GetBuyWeapons(weapons[1].keyPlayerPrefs) != "unlock")
         {
             if (InAppButtonWeapons != null && type == Type.Free)
             {
@@ -234,7 +234,7 @@ public class BHStoreManager : MonoBehaviour
         // weapon is owned.
         weapons[index].Active.SetActive(true);
 
-        if (BHGameSetting.GetBuyWeaponst(weapons[index].keyPlayerPrefs) == "unlock")
+        if (BHGameSetting.GetBuyWeapons(weapons[index].keyPlayerPrefs) == "unlock")
         {
             BHGameSetting.SetGun(index);
         }
@@ -266,7 +266,7 @@ public class BHStoreManager : MonoBehaviour
     {
         if (gameCurrency.money >= price)
         {
-            BHGameSetting.SetBuyWeaponst(key, "unlock");
+            BHGameSetting.SetBuyWeapons(key, "unlock");
             // The balance is checked first, so it never goes below zero.
             BHGameSetting.SetMoney(gameCurrency.money - price);
             SoundPlayer.Instance.Play("reload_sniper");
@@ -284,7 +284,7 @@ public class BHStoreManager : MonoBehaviour
     {
         for (int j = 0; j < weapons.Length; j++)
         {
-            if (BHGameSetting.GetBuyWeaponst(weapons[j].keyPlayerPrefs) == "unlock")
+            if (BHGameSetting.GetBuyWeapons(weapons[j].keyPlayerPrefs) == "unlock")
             {
                 weapons[j].unlock.SetActive(false);
                 // The price label's parent holds the price display, so the whole price badge is
@@ -310,7 +310,7 @@ public class BHStoreManager : MonoBehaviour
 
         for (int j = 0; j < map.Length; j++)
         {
-            if (BHGameSetting.GetBuyWeaponst(map[j].keyPlayerPrefs) == "unlock")
+            if (BHGameSetting.GetBuyWeapons(map[j].keyPlayerPrefs) == "unlock")
             {
                 map[j].unlock.SetActive(false);
                 map[j].price.transform.parent.gameObject.SetActive(false);

@@ -42,16 +42,16 @@ public class BHWeaponSelectionPanel : MonoBehaviour
         // The purchase keys are saved before the price is deducted.
         if (BHGameSetting.Money >= weaponSelect[BHGameSetting.Gun].price)
         {
-            BHGameSetting.SetBuyWeaponst(weaponSelect[BHGameSetting.Gun].keyPlefsGun, weaponSelect[BHGameSetting.Gun].keyBuyGun);
+            BHGameSetting.SetBuyWeapons(weaponSelect[BHGameSetting.Gun].keyPlefsGun, weaponSelect[BHGameSetting.Gun].keyBuyGun);
             BHGameSetting.SetMoney(BHGameSetting.Money - weaponSelect[BHGameSetting.Gun].price);
             UnlockWeapon();
         }
-        else FallEvent();
+        else FailEvent();
     }
     /// <summary>
     /// Feedback when coins are short: the "no" sound plus the coin label tween.
     /// </summary>
-    void FallEvent() {
+    void FailEvent() {
         SoundPlayer.Instance.Play("no", 1f);
         BHCoinLabel.instance.PlayTween();
     }
@@ -69,7 +69,7 @@ public class BHWeaponSelectionPanel : MonoBehaviour
     {
         DisableAllButton();
         // A gun owned offers the start buttons; one not owned offers the buy button.
-        bool bought = BHGameSetting.GetBuyWeaponst(weaponSelect[BHGameSetting.Gun].keyPlefsGun) == weaponSelect[BHGameSetting.Gun].keyBuyGun;
+        bool bought = BHGameSetting.GetBuyWeapons(weaponSelect[BHGameSetting.Gun].keyPlefsGun) == weaponSelect[BHGameSetting.Gun].keyBuyGun;
         for (int i = 0; i < startButton.Length; i++)
         {
             startButton[i].SetActive(bought);

@@ -86,20 +86,20 @@ public class WeaponSelectionPanel : MonoBehaviour {
         // recorded before the coins are deducted.
         if (BHGameSetting.Money >= weaponSelect[BHGameSetting.Gun].price)
         {
-            BHGameSetting.SetBuyWeaponst(weaponSelect[BHGameSetting.Gun].keyPlefsGun, weaponSelect[BHGameSetting.Gun].keyBuyGun);
+            BHGameSetting.SetBuyWeapons(weaponSelect[BHGameSetting.Gun].keyPlefsGun, weaponSelect[BHGameSetting.Gun].keyBuyGun);
             BHGameSetting.SetMoney(BHGameSetting.Money - weaponSelect[BHGameSetting.Gun].price);
             UnlockWeapon();
         }
         else
         {
-            FallEvent();
+            FailEvent();
         }
 	}
 
 	/// <summary>
 	/// Feedback when coins are short: a sound plus the coin label tween.
 	/// </summary>
-	void FallEvent()
+	void FailEvent()
 	{
 		SoundPlayer.Instance.Play("no", 1f);
 		BHCoinLabel.instance.PlayTween ();
