@@ -13,7 +13,7 @@ public class AchivementsUnlock : MonoBehaviour
     [Header("Награда за ачивки")]
     public Button getPrize;
     public int value = 100;
-    internal int i;
+    internal int unclaimedPrize;
     public void Check()
     {
         // Reruns the same refresh that enabling the object does.
@@ -31,7 +31,7 @@ public class AchivementsUnlock : MonoBehaviour
             if (getPrize.gameObject != null)
             {
                 getPrize.gameObject.SetActive(false);
-                i = 0;
+                unclaimedPrize = 0;
             }
         }
         else
@@ -56,7 +56,7 @@ public class AchivementsUnlock : MonoBehaviour
             {
                 getPrize.interactable = true;
                 // 1 marks a completed, unclaimed prize; 0 after claiming.
-                i = 1;
+                unclaimedPrize = 1;
             }
         }
         else
@@ -77,7 +77,7 @@ public class AchivementsUnlock : MonoBehaviour
         // Saving the claim hides the button on later refreshes, so the reward is paid once per key
         // and count.
         PlayerPrefsHelper.SetBool(key + count + "istaken", true);
-        i = 0;
+        unclaimedPrize = 0;
     }
     
 }

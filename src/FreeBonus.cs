@@ -85,9 +85,7 @@ public class FreeBonus : MonoBehaviour
 
     public static void SetNewBonusDate(int min)
     {
-        DateTime curDate = System.DateTime.Now;
-        DateTime parseDate = curDate.AddMinutes(min);
-        PlayerPrefsHelper.SetString("DateBonusNew", parseDate.ToString());
+        PlayerPrefsHelper.SetString("DateBonusNew", DateTime.Now.AddMinutes(min).ToString());
     }
 
     public void GetPrize()

@@ -7,7 +7,7 @@ public class HeadInfo : MonoBehaviour
 	{
 		// Starts hidden; the button toggles the panel.
 		this.infoCanvasGroup.alpha = 0f;
-		this.wightX = this.infoTransform.sizeDelta.x;
+		this.widthX = this.infoTransform.sizeDelta.x;
 		this.infoButton = base.GetComponent<Button>();
 		this.infoButton.onClick.AddListener(this.OnInfoButton_Click);
 	}
@@ -48,7 +48,7 @@ public class HeadInfo : MonoBehaviour
 
 	private float scaleX;
 
-	private float wightX;
+	private float widthX;
 
 	private bool OnInfo;
 
