@@ -10,7 +10,7 @@ public class AspectRatioHelper : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        Do();
+        UpdateRatio();
     }
 
 
@@ -18,7 +18,7 @@ public class AspectRatioHelper : MonoBehaviour
     /// The fitter ratio is sprite width over height, so a 200x100 sprite gives 2. Nothing changes
     /// when there is no sprite.
     /// </summary>
-    void Do()
+    void UpdateRatio()
     {
         fitter = GetComponent<AspectRatioFitter>();
         img = GetComponent<Image>();
@@ -38,7 +38,7 @@ public class AspectRatioHelper : MonoBehaviour
         // ratio. Builds apply it once in Awake.
         if (Application.isEditor)
         {
-            Do();
+            UpdateRatio();
         }
     }
 }

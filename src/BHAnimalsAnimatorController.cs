@@ -38,8 +38,8 @@ public class BHAnimalsAnimatorController : MonoBehaviour {
     {
         // Turning off the animator and kinematic mode hands every child rigidbody to physics.
         animator.enabled = false;
-        var h = GetComponentsInChildren<Rigidbody>();
-        foreach (var item in h)
+        var rigidbodies = GetComponentsInChildren<Rigidbody>();
+        foreach (var item in rigidbodies)
         {
             item.isKinematic = false;
         }

@@ -25,7 +25,7 @@ public class BHBear : BHAnimalsLogic {
     private Rigidbody[] deadRigs;
 
     private bool attackFlag;
-    private Coroutine attackCorotine;
+    private Coroutine attackCoroutine;
     void Start() {
         if (!player)
             player = GameObject.FindWithTag("Player");
@@ -120,15 +120,15 @@ public class BHBear : BHAnimalsLogic {
         if ((dist < attackDistance)) {
             // attackFlag keeps a new swing from starting while the last one is still running.
             if (!attackFlag) {
-                if (attackCorotine != null) StopCoroutine(attackCorotine);
-                attackCorotine = StartCoroutine(AttackCorotine());
+                if (attackCoroutine != null) StopCoroutine(attackCoroutine);
+                attackCoroutine = StartCoroutine(AttackCoroutine());
             }
         } else {
             SetAgentPosition(target.transform.position);
         }
 
     }
-    IEnumerator AttackCorotine() {
+    IEnumerator AttackCoroutine() {
         attackFlag = true;
         Invoke("AttackAudioPlay", 0.25f);
         anim.SetBool("Attack", true);
@@ -139,7 +139,7 @@ public class BHBear : BHAnimalsLogic {
         yield return new WaitForSeconds(2);
         anim.SetBool("Attack", false);
         attackFlag = false;
-        StopCoroutine(attackCorotine);
+        StopCoroutine(attackCoroutine);
     }
 
 

@@ -35,7 +35,7 @@ public class BHDogControll : MonoBehaviour
     public bl_Hud hud;
 
     public State state;
-    private State postState;
+    private State previousState;
 
     public Transform carTransform;
 
@@ -71,9 +71,9 @@ public class BHDogControll : MonoBehaviour
 
                 Normal(player);
 
-                if (postState != state)
+                if (previousState != state)
                 {
-                    postState = state;
+                    previousState = state;
                 }
 
                 break;
@@ -81,9 +81,9 @@ public class BHDogControll : MonoBehaviour
 
                 Search();
 
-                if (postState != state)
+                if (previousState != state)
                 {
-                    postState = state;
+                    previousState = state;
                 }
 
                 OnDogRun?.Invoke();
@@ -98,9 +98,9 @@ public class BHDogControll : MonoBehaviour
 
                 Normal(carTransform);
 
-                if (postState != state)
+                if (previousState != state)
                 {
-                    postState = state;
+                    previousState = state;
                 }
 
                 break;

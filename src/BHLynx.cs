@@ -26,7 +26,7 @@ public class BHLynx : BHAnimalsLogic {
     private Rigidbody[] deadRigs;
 
     private bool attackFlag;
-    private Coroutine attackCorotine;
+    private Coroutine attackCoroutine;
     void Start() {
         if (!player)
             player = GameObject.FindWithTag("Player");
@@ -116,15 +116,15 @@ public class BHLynx : BHAnimalsLogic {
         // attackDistance is compared with a squared distance, so set it to the range squared.
         if ((dist < attackDistance)) {
             if (!attackFlag) {
-                if (attackCorotine != null) StopCoroutine(attackCorotine);
-                attackCorotine = StartCoroutine(AttackCorotine());
+                if (attackCoroutine != null) StopCoroutine(attackCoroutine);
+                attackCoroutine = StartCoroutine(AttackCoroutine());
             }
         } else {
             SetAgentPosition(target.transform.position);
         }
 
     }
-    IEnumerator AttackCorotine() {
+    IEnumerator AttackCoroutine() {
         attackFlag = true;
         Invoke("AttackAudioPlay", 0.25f);
         anim.SetBool("Attack", true);
@@ -134,7 +134,7 @@ public class BHLynx : BHAnimalsLogic {
         yield return new WaitForSeconds(1);
         anim.SetBool("Attack", false);
         attackFlag = false;
-        StopCoroutine(attackCorotine);
+        StopCoroutine(attackCoroutine);
     }
 
 

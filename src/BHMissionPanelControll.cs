@@ -140,10 +140,10 @@ public class BHMissionPanelControll : MonoBehaviour
             }
         }
 
-        LocedMission();
+        LockedMission();
     }
 
-    void LocedMission()
+    void LockedMission()
     {
         for (int i = 0; i < mission.Length; i++)
         {

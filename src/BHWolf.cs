@@ -158,11 +158,11 @@ public class BHWolf : BHAnimalsLogic
             // per second while in range.
             if (!attackFlag)
             {               
-                if (attackCorotine != null)
+                if (attackCoroutine != null)
                 {
-                    StopCoroutine(attackCorotine);
+                    StopCoroutine(attackCoroutine);
                 }
-                attackCorotine = StartCoroutine(AttackCorotine());
+                attackCoroutine = StartCoroutine(AttackCoroutine());
             }
         }
         else
@@ -175,8 +175,8 @@ public class BHWolf : BHAnimalsLogic
     
 
     bool attackFlag;
-    Coroutine attackCorotine;
-    IEnumerator AttackCorotine()
+    Coroutine attackCoroutine;
+    IEnumerator AttackCoroutine()
     {
         // Damage lands immediately when the attack starts; the audio is delayed a quarter second
         // to line up with the animation.
@@ -188,7 +188,7 @@ public class BHWolf : BHAnimalsLogic
         yield return new WaitForSeconds(1f);
         anim.SetBool("Attack", false);
         attackFlag = false;
-        StopCoroutine(attackCorotine);  
+        StopCoroutine(attackCoroutine);  
         
     }
 
