@@ -84,7 +84,7 @@ public class BHWolf : BHAnimalsLogic
         {
             // Compares squared distance, so the threshold is 200 squared units, i.e. the point
             // counts as reached within about 14.1 units.
-            if ((target.position - agent.transform.position).sqrMagnitude < 50f * 4f)
+            if ((target.position - agent.transform.position).sqrMagnitude < 200)
             {
                 target = null;
                 OnNormal();
