@@ -217,15 +217,15 @@ public class BHAnimalsLogic : MonoBehaviour
     {
         // Counters are keyed by the GameObject name, so all animals sharing a name add to one
         // count.
-        PlayerPrefsHelper.SetInt("Death" + gameObject.name, PlayerPrefsHelper.GetInt("Death" + gameObject.name, 0) + 1);
+        StatisticEvents.Add("Death" + gameObject.name);
 
-        PlayerPrefsHelper.SetInt("AllDeath", PlayerPrefsHelper.GetInt("AllDeath", 0) + 1);
+        StatisticEvents.Add("AllDeath");
 
         if (Headshot)
         {
-            PlayerPrefsHelper.SetInt("Headshot" + gameObject.name, PlayerPrefsHelper.GetInt("Headshot" + gameObject.name, 0) + 1);
+            StatisticEvents.Add("Headshot" + gameObject.name);
 
-            PlayerPrefsHelper.SetInt("AllHeadshot", PlayerPrefsHelper.GetInt("AllHeadshot", 0) + 1);
+            StatisticEvents.Add("AllHeadshot");
         }
 
     }

@@ -28,7 +28,7 @@ public static class StatisticEvents
             PlayerPrefsHelper.SetString(animal.trophySetting.SetPrefs, "taken");
     }
 
-    static void Add(string key)
+    internal static void Add(string key)
     {
         PlayerPrefsHelper.SetInt(key, PlayerPrefsHelper.GetInt(key, 0) + 1);
     }
